@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Fades the sprite's alpha from 1 to 0 over a given time, then removes only this component.
+/// </summary>
+public class FadeOut : MonoBehaviour {
+
+	#region FUNCIONS PADRÓ
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	#endregion
+	
+	#region CUSTOM FUNCTIONS
+
+		private void StartWithTime(float _fTime)
+		{
+			Color _color = gameObject.GetComponent<tk2dSprite>().color;
+			gameObject.GetComponent<tk2dSprite>().color = new Color (_color.r,_color.g,_color.b,1f);
+
+
+			// This changes GoKit's shared default ease, which also affects tweens created later
+			// elsewhere.
+			Go.defaultEaseType=GoEaseType.Linear;
+
+			Go.addTween (new GoTween (gameObject.GetComponent<tk2dSprite>(), _fTime, new GoTweenConfig ().colorProp ("color", new Color (_color.r,_color.g,_color.b,0f), false), _tween => FinishAction ()));
+		}
+
+		// Funcion que se ejecuta al finalizar el fade
+		private void FinishAction()
+		{
+			// The sprite stays in the scene fully transparent; only this component is removed.
+			Destroy(this);
+		}
+
+	#endregion
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Send modes kept as plain int constants rather than an enum.
+/// </summary>
+public class GameCenterDataSendType {
+
+	public const int RELIABLE = 0;
+
+	public const int UNRELIABLE = 1;
+}
