@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The phone as the host plays it: runs the frame loop in steps of 1/30 s of game time and turns the
+/// typed commands (press, drag, back, rotate, wait, show, quit) into the engine's input.
+/// </summary>
+public class Device
+{
+	public const float FRAME = 1f / 30f;
+
+	public TextWriterOutput Output = new TextWriterOutput();
+
+	private GameObject m_oFinger;
+
+	/// <summary>Resets the engine, registers the prefabs, loads MapScene and runs its first frame.</summary>
+	public static Device Start()
+	{
+		Engine.Reset();
+		Engine.SceneLoader = Scenes.Build;
+		Prefabs.RegisterAll();
+		Device device = new Device();
+		Application.LoadLevel("MapScene");
+		device.Frames(1);
+		return device;
+	}
+
+	public void Frames(int count)
+	{
+		for(int i = 0; i < count; i++) Engine.Step(FRAME);
+	}
+
+	public void Wait(float seconds)
+	{
+		Frames(Math.Max(1, (int)Math.Round(seconds / FRAME)));
+	}
+
+	/// <summary>Runs one command line; false once the device is told to quit.</summary>
+	public bool Execute(string line)
+	{
+		string[] parts = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if(parts.Length == 0 || parts[0].StartsWith("#")) return true;
+		try
+		{
+			switch(parts[0])
+			{
+			case "quit":
+				return false;
+			case "press":
+				if(parts.Length < 2) throw new ArgumentException("press OBJECT [METHOD]");
+				Press(parts[1], parts.Length > 2 ? parts[2] : null);
+				Frames(1);
+				break;
+			case "drag":
+				if(parts.Length < 5) throw new ArgumentException("drag X1 Y1 X2 Y2");
+				Drag(F(parts[1]), F(parts[2]), F(parts[3]), F(parts[4]));
+				break;
+			case "back":
+				Engine.PressKey(KeyCode.Escape);
+				Frames(1);
+				break;
+			case "rotate":
+				Screen.orientation = parts.Length > 1 && parts[1] == "landscape" ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
+				Frames(1);
+				break;
+			case "wait":
+				Wait(parts.Length > 1 ? F(parts[1]) : 1f);
+				break;
+			case "show":
+				Output.Write(Show(parts.Length > 1 ? parts[1] : null));
+				break;
+			default:
+				Output.Write("unknown command: " + parts[0] + "\n");
+				break;
+			}
+		}
+		catch(Exception e)
+		{
+			Output.Write("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e) + "\n");
+		}
+		return true;
+	}
+
+	private static float F(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>The active object with that name (with or without "(Clone)"), or carrying a component of that type name.</summary>
+	public static GameObject Find(string name)
+	{
+		GameObject byComponent = null;
+		foreach(GameObject go in Engine.SceneObjects())
+		{
+			if(!go.activeInHierarchy) continue;
+			if(go.name == name || go.name == name + "(Clone)") return go;
+			if(byComponent == null)
+			{
+				foreach(MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+				{
+					if(mb != null && mb.GetType().Name == name) { byComponent = go; break; }
+				}
+			}
+		}
+		return byComponent;
+	}
+
+	/// <summary>
+	/// A tap on a button: with a method, a button whose tk2dUIItem sends that method to the object;
+	/// without, the object's own tk2dUIItem as the scene wired it.
+	/// </summary>
+	public void Press(string objectName, string method)
+	{
+		GameObject target = Find(objectName);
+		if(target == null) throw new ArgumentException("no active object " + objectName);
+		tk2dUIItem item;
+		if(method == null)
+		{
+			item = target.GetComponent<tk2dUIItem>();
+			if(item == null) throw new ArgumentException(objectName + " has no button");
+		}
+		else
+		{
+			if(m_oFinger == null)
+			{
+				m_oFinger = new GameObject("DeviceButton");
+				Object.DontDestroyOnLoad(m_oFinger);
+				m_oFinger.AddComponent<tk2dUIItem>();
+			}
+			item = m_oFinger.GetComponent<tk2dUIItem>();
+			item.sendMessageTarget = target;
+			item.SendMessageOnClickMethodName = method;
+		}
+		item.Click();
+	}
+
+	/// <summary>A touch that goes down at (x1, y1), moves to (x2, y2) over a few frames and lifts.</summary>
+	public void Drag(float x1, float y1, float x2, float y2)
+	{
+		const int STEPS = 6;
+		Engine.SetMouse(new Vector3(x1, y1, 0), true);
+		Frames(1);
+		for(int i = 1; i <= STEPS; i++)
+		{
+			float t = (float)i / STEPS;
+			Engine.SetMouse(new Vector3(x1 + (x2 - x1) * t, y1 + (y2 - y1) * t, 0), true);
+			Frames(1);
+		}
+		Engine.SetMouse(new Vector3(x2, y2, 0), false);
+		Frames(2);
+	}
+
+	/// <summary>The stand-in for the screen: the active objects with position, sprite and text.</summary>
+	public static string Show(string objectName)
+	{
+		StringBuilder sb = new StringBuilder();
+		if(objectName != null)
+		{
+			GameObject go = Find(objectName);
+			if(go == null) return "no active object " + objectName + "\n";
+			ShowTree(go.transform, 0, sb);
+			return sb.ToString();
+		}
+		foreach(GameObject go in Engine.SceneObjects())
+		{
+			if(go.transform.parent == null && go.activeSelf) ShowTree(go.transform, 0, sb);
+		}
+		return sb.ToString();
+	}
+
+	private static void ShowTree(Transform t, int depth, StringBuilder sb)
+	{
+		GameObject go = t.gameObject;
+		if(!go.activeSelf) return;
+		string line = Describe(go);
+		if(line != null) sb.Append(new string(' ', depth * 2)).Append(line).Append('\n');
+		foreach(Transform child in t) ShowTree(child, line != null ? depth + 1 : depth, sb);
+	}
+
+	/// <summary>One object's line; null for a blank placeholder that shows nothing.</summary>
+	public static string Describe(GameObject go)
+	{
+		StringBuilder sb = new StringBuilder(go.name);
+		Vector3 p = go.transform.position;
+		sb.Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.#}, {1:0.#})", p.x, p.y));
+		bool shows = !Placeholders.IsPlaceholder(go);
+		tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
+		if(sprite != null && !string.IsNullOrEmpty(sprite.CurrentSpriteName)) { sb.Append(" sprite=").Append(sprite.CurrentSpriteName); shows = true; }
+		tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
+		if(text != null && !string.IsNullOrEmpty(text.text)) { sb.Append(" text=\"").Append(text.text.Replace("\n", "\\n")).Append('"'); shows = true; }
+		if(go.tag != "Untagged") sb.Append(" tag=").Append(go.tag);
+		return shows ? sb.ToString() : null;
+	}
+}
+
+/// <summary>Where the device prints: standard output, or a buffer that tests read.</summary>
+public class TextWriterOutput
+{
+	public StringBuilder Buffer;
+
+	public void Write(string s)
+	{
+		if(Buffer != null) Buffer.Append(s);
+		else Console.Write(s);
+	}
+}

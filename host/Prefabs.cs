@@ -1,0 +1,65 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The prefabs that the game loads with Resources.Load("Prefabs/..."), each an object carrying the
+/// game components that the code gets from its instance. Paths not listed here (and the Sound/...
+/// clips) load as blank placeholders.
+/// </summary>
+public static class Prefabs
+{
+	public static void RegisterAll()
+	{
+		Register("Prefabs/ArmoryPanel", typeof(ArmoryPanel));
+		Register("Prefabs/CoinsPanel", typeof(CoinsPanel));
+		Register("Prefabs/DiamondDisplay", typeof(DiamondDisplay));
+		Register("Prefabs/DiamondsPanel", typeof(DiamondsPanel));
+		Register("Prefabs/EndPanel", typeof(EndPanel)).tag = "EndPanel";
+		Register("Prefabs/EnemyStats", typeof(EnemyStats));
+		Register("Prefabs/EnergyDisplay", typeof(EnergyDisplay));
+		Register("Prefabs/ExpPanel", typeof(ExpPanel));
+		Register("Prefabs/FXAnimationPrefab", typeof(FXAnimationPrefab), typeof(tk2dSpriteAnimator));
+		Register("Prefabs/FriendSelectorDummy", typeof(FriendSelectorDummy));
+		Register("Prefabs/FriendSelectorManager", typeof(FriendSelectorManager));
+		Register("Prefabs/GiftItem", typeof(GiftItem));
+		Register("Prefabs/InitMessage", typeof(InitMessage));
+		Register("Prefabs/Jewel", typeof(Jewel), typeof(tk2dSpriteAnimator));
+		Register("Prefabs/JewelFXCombo", typeof(JewelFXComboController), typeof(tk2dSpriteAnimator));
+		Register("Prefabs/JewelSmoke", typeof(JewelSmoke), typeof(tk2dSpriteAnimator));
+		Register("Prefabs/KeysDisplay", typeof(KeysDisplay));
+		Register("Prefabs/KeysPanel", typeof(KeysPanel));
+		Register("Prefabs/LoseMessage", typeof(LoseMessage));
+		Register("Prefabs/MessageDisplay", typeof(MessageDisplay));
+		Register("Prefabs/NewPriceDisplay", typeof(NewPriceDisplay));
+		Register("Prefabs/OptionsPanel", typeof(OptionsPanel));
+		Register("Prefabs/ParticlesPrefabs/BreakJewelParticles", typeof(tk2dParticleSystemLite));
+		Register("Prefabs/ParticlesPrefabs/TouchMapParticles", typeof(tk2dParticleSystemLite));
+		Register("Prefabs/PausePanel", typeof(PausePanel)).tag = "PausePanel";
+		Register("Prefabs/PlayerMini", typeof(SmallHero), typeof(tk2dSpriteAnimator));
+		Register("Prefabs/PlayerPanel", typeof(PlayerPanel));
+		Register("Prefabs/PowerUpsPanel", typeof(PowerUpsPanel));
+		Register("Prefabs/Pulse", typeof(Pulse));
+		Register("Prefabs/PuzzleEquipmentLeft", typeof(PuzzleEquipmentLeft));
+		Register("Prefabs/QuestionFacebook", typeof(QuestionFacebook));
+		Register("Prefabs/QuestionQuest", typeof(QuestionQuest));
+		Register("Prefabs/QuestionRestart", typeof(QuestionRestart));
+		Register("Prefabs/RefillEnergyPanel", typeof(RefillEnergyPanel));
+		Register("Prefabs/RewardChest", typeof(RewardChest));
+		Register("Prefabs/ScoreFont", typeof(ScoreTextController));
+		Register("Prefabs/ShopPanel", typeof(ShopPanel));
+		Register("Prefabs/StageMapDot", typeof(tk2dParticleSystemLite));
+		Register("Prefabs/StageMapPanel", typeof(StageMapPanel));
+		Register("Prefabs/WinPanel", typeof(WinPanel));
+		MapScene.RegisterPrefabs();
+		BattleScene.RegisterPrefabs();
+	}
+
+	/// <summary>A prefab at the path carrying the placeholder's visual parts and the given components, filled.</summary>
+	public static GameObject Register(string path, params Type[] components)
+	{
+		GameObject prefab = Resources.NewPrefab(path);
+		Placeholders.AddVisuals(prefab);
+		foreach(Type t in components) Placeholders.Fill(Placeholders.Get(prefab, t));
+		return prefab;
+	}
+}
