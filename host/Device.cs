@@ -128,7 +128,7 @@ public class Device
 			if(m_oFinger == null)
 			{
 				m_oFinger = new GameObject("DeviceButton");
-				Object.DontDestroyOnLoad(m_oFinger);
+				UnityEngine.Object.DontDestroyOnLoad(m_oFinger);
 				m_oFinger.AddComponent<tk2dUIItem>();
 			}
 			item = m_oFinger.GetComponent<tk2dUIItem>();

@@ -19,6 +19,7 @@ public static class Prefabs
 		Register("Prefabs/EnergyDisplay", typeof(EnergyDisplay));
 		Register("Prefabs/ExpPanel", typeof(ExpPanel));
 		Register("Prefabs/FXAnimationPrefab", typeof(FXAnimationPrefab), typeof(tk2dSpriteAnimator));
+		Register("Prefabs/FriendProfile", typeof(FriendProfile));
 		Register("Prefabs/FriendSelectorDummy", typeof(FriendSelectorDummy));
 		Register("Prefabs/FriendSelectorManager", typeof(FriendSelectorManager));
 		Register("Prefabs/GiftItem", typeof(GiftItem));

@@ -205,7 +205,7 @@ public class DiamondsPanel : MonoBehaviour {
 	private void DisplayLoading()
 	{
 		m_oLoadingPrefab = (GameObject) Instantiate(Resources.Load("Prefabs/Loading"));
-		if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 		}
@@ -296,7 +296,7 @@ public class DiamondsPanel : MonoBehaviour {
 		m_bCanDoSomething = true;
 		exitDiamondsPanel();
 		updateTotalDiamonds();
-		if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			DataCache.getMapSceneController().UpdateLabelDiamondsScale();
 		}
@@ -338,7 +338,7 @@ public class DiamondsPanel : MonoBehaviour {
 		DailyQuestManager.AddFindDiamond(1);
 		
 		m_bCanDoSomething = true;
-		if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			DataCache.getMapSceneController().UpdateLabelDiamondsScale();
 		}
@@ -350,7 +350,7 @@ public class DiamondsPanel : MonoBehaviour {
 	/// </summary>
 	public void NoClose()
 	{
-		if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			DataCache.getMapSceneController().ModCantClose();
 		}
@@ -371,7 +371,7 @@ public class DiamondsPanel : MonoBehaviour {
 				DataCache.SetDiamondsPanel(this);
 				
 				GameObject oQuestionFacebook = (GameObject) Instantiate(Resources.Load("Prefabs/QuestionFacebook"));
-				if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+				if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 				{
 					oQuestionFacebook.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 				}
@@ -544,7 +544,7 @@ public class DiamondsPanel : MonoBehaviour {
 		gameObject.SetActive(false);
 		
 		// Returns input to the map only when the map is the displayed stage.
-		if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			DataCache.getMapSceneController().m_bCanDoSomething = true;
 			DataCache.getMapSceneController().EnableButtons();
@@ -576,7 +576,7 @@ public class DiamondsPanel : MonoBehaviour {
 		StartCoroutine("IsFacebookLogued");
 		
 		m_oLoadingPrefab = (GameObject) Instantiate(Resources.Load("Prefabs/Loading"));
-		if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 		}
@@ -611,7 +611,7 @@ public class DiamondsPanel : MonoBehaviour {
 					// The failure notice replaces the spinner and is faded out after 1 s by
 					// RemoveLoading.
 					m_oLoadingPrefab = (GameObject) Instantiate(Resources.Load("Prefabs/LoadingFail"));
-					if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.MAP_SCREEN)
+					if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 					{
 						m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 					}

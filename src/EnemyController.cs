@@ -66,7 +66,7 @@ public class EnemyController : MonoBehaviour
 		DEFS.LEVELS_TYPES l_Type = LevelsDefinitions.getLevelType( DataCache.getLevelSelected() );
 		
 		m_bMonsterBattle = false;
-		if (l_Type == DEFS.LEVELS_TYPES.MONSTERBATTLE)
+		if (l_Type == DEFS.LEVELS_TYPES.MONSTER_BATTLE)
 			m_bMonsterBattle = true;
 		if (l_Type == DEFS.LEVELS_TYPES.MONSTER_BATTLE_MOVEMENTS)
 			m_bMonsterBattle = true;

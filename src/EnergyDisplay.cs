@@ -40,7 +40,7 @@ public class EnergyDisplay : MonoBehaviour
     public void ClickOnItem()
     {
         // Clicks act only while the map stage is displayed; on any other stage they are ignored.
-        if( DataCache.m_eStageDisplayed == DEFS.MAP_STAGES.MAP )
+        if( DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE )
         {
             DataCache.getMapSceneController().EnergyClick();
         }

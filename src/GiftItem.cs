@@ -75,7 +75,7 @@ public class GiftItem :	MonoBehaviour
 				// the prompt is told its parent is a gift item.
 				DataCache.SetGiftItem(this);
 				GameObject loPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/QuestionFacebook"));
-				if (DataCache.m_eStageDisplayed == DEFS.CLOUD_THEME_STAGES.MAP_SCENE)
+				if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 				{
 					loPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 				}
@@ -146,7 +146,7 @@ public class GiftItem :	MonoBehaviour
 		SocialManager.LoginFacebook();
 		StartCoroutine("IsFacebookLogued");
 		m_oLoadingPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/Loading"));
-		if (DataCache.m_eStageDisplayed == DEFS.CLOUD_THEME_STAGES.MAP_SCENE)
+		if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 		{
 			m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 		}
@@ -178,7 +178,7 @@ public class GiftItem :	MonoBehaviour
 					this.m_bCanDoSomething = true;
 					Helpers.FadeOutDestroy(m_oLoadingPrefab, 0.3f);
 					m_oLoadingPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/LoadingFail"));
-					if (DataCache.m_eStageDisplayed == DEFS.CLOUD_THEME_STAGES.MAP_SCENE)
+					if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 					{
 						m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 					}

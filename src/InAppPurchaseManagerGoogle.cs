@@ -57,7 +57,7 @@ public class InAppPurchaseManagerGoogle : InAppPurchaseManager
 			responce.productIdentifier = productId;
 			responce.error = "Google IAB not yet initialized or is not supported";
 			dispatch(InAppPurchaseManager.TRANSACTION_FAILED, responce);
-            if (DataCache.m_eStageDisplayed == MapStageButton.eState.eCURRENT)
+            if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
             {
                 DataCache.getMapSceneController().EnableButtons();
                 DataCache.getMapSceneController().ClosePanelDelayed();

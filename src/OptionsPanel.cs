@@ -216,7 +216,7 @@ public class OptionsPanel : MonoBehaviour
 					
 					// The loading prefab is parented to whichever scene's anchor is on screen, the
 					// world map or a game stage.
-					if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.WORLD_MAP)
+					if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 						m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 					else
 						m_oLoadingPrefab.transform.parent = DataCache.getGameController().m_oAnchorMiddleCenter.transform;
@@ -253,7 +253,7 @@ public class OptionsPanel : MonoBehaviour
 					
 					m_oLoadingPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/LoadingFail"));
 					
-					if (DataCache.m_eStageDisplayed == DataCache.STAGE_DISPLAYED.WORLD_MAP)
+					if (DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
 						m_oLoadingPrefab.transform.parent = DataCache.getMapSceneController().m_oAnchorMiddleCenter.transform;
 					else
 						m_oLoadingPrefab.transform.parent = DataCache.getGameController().m_oAnchorMiddleCenter.transform;

@@ -33,6 +33,7 @@ public static class PowerUpsDefinitions
         PU_HEAL_BLINDNESS,
         PU_HEAL_CHAIN_AREA,
         PU_HEAL_COLOR_CHAIN,
+        TOTAL,                             // 24, one past the last type and not a type itself: loops run from 1 to TOTAL - 1.
         // Use Counters
         PU_HEAL_USE = 64,
         PU_ATTACK_IMPROVEMENT_USE,

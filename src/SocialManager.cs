@@ -440,12 +440,12 @@ public static class SocialManager
 	{
 		if (DataCache.getPlayerData().GetAttribValue(DEFS.ATTRIBS.PARSE_IS_LINKED_WITH_FACEBOOK) == 0)
 		{
-			if (Facebook.FB.UserId != null)
+			if (FB.UserId != null)
 			{
 				ParseObject oLink = new ParseObject("UserFacebook");
 
-				oLink["UserId"] = Facebook.FB.UserId;
-				oLink["AccessToken"] = Facebook.FB.AccessToken;
+				oLink["UserId"] = FB.UserId;
+				oLink["AccessToken"] = FB.AccessToken;
 
 				oLink.SaveAsync().ContinueWith(t =>
 				{

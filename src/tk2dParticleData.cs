@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClassCache;
 
 /***
  * Holds all of the particle data
