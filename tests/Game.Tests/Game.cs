@@ -48,6 +48,7 @@ public class Game : IDisposable
 		foreach(string line in lines) Device.Execute(line);
 		string printed = Device.Output.Buffer.ToString();
 		Xunit.Assert.DoesNotContain("error:", printed);
+		Xunit.Assert.Empty(Engine.Exceptions);
 		return printed;
 	}
 
