@@ -149,10 +149,10 @@ public static class MapScene
 		for(int n = 1; n <= STAGES; n++)
 		{
 			int iPiece = (n - 1) / STAGES_PER_PIECE;
-			// A piece's first button hangs from the piece before it, so that it stays up (and can uncover its own
-			// piece) while its piece is hidden. The pieces all sit at the map's origin, so MapButton's
-			// "button + parent" positions are map positions either way.
-			Transform oHolder = lPieces[FirstOfPiece(n) ? iPiece - 1 : iPiece].transform;
+			// A piece's first button hangs from the map itself, so that it stays up (and can uncover its own piece)
+			// while its piece is hidden. The pieces all sit at the map's origin, so MapButton's "button + parent"
+			// positions are map positions either way.
+			Transform oHolder = FirstOfPiece(n) ? oMap.transform : lPieces[iPiece].transform;
 			MakeStageButton(n, oHolder, lPieces[iPiece], oController, n == 66 ? lPieces[2] : null, n == 161 ? aSea : null);
 		}
 
