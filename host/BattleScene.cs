@@ -6,7 +6,7 @@ using UnityEngine;
 /// its inspector fields, the hero and the enemy, the tagged HUD objects and the touch listener.
 ///
 /// Geometry. The screen is 320 x 480 units, from (-97, -40) to (223, 440); a screen point is the
-/// world point with the same x and y. The board hangs under AnchorLowerCenter at world (63, 64), and
+/// world point with the same x and y. The board (a child of the GameController) is at world (63, 64), and
 /// GameController places a jewel at local (18x - 63, 18y - 64), so board cell (x, y), x and y in
 /// 0..7 with y = 0 the bottom row, is centred on screen point (18x, 18y). Each jewel carries an
 /// 18 x 18 BoxCollider, so the board's raycast hits the jewel of the cell under the finger.
@@ -45,8 +45,6 @@ public static class BattleScene
 		GameObject upperLeft = Anchor("AnchorUpperLeft", camera.transform, -97, 440);
 
 		// The fight strip above the board: the hero on the left, the enemy on the right.
-		GameObject board = Scenes.Object("Board", lower.transform);
-		board.transform.position = BoardPosition;
 		GameObject player = Placeholders.With("Player", lower.transform, typeof(PlayerController));
 		player.transform.localPosition = new Vector3(-35, 218, 0);
 		GameObject enemy = Placeholders.With("Enemy", lower.transform, typeof(tk2dSpriteAnimator), typeof(EnemyController));
@@ -71,6 +69,9 @@ public static class BattleScene
 
 		GameObject controller = Scenes.Object("GameController", root);
 		GameController game = controller.AddComponent<GameController>();
+		// The board is the controller's child, so "show GameController" lists the jewels.
+		GameObject board = Scenes.Object("Board", controller.transform);
+		board.transform.position = BoardPosition;
 		game.m_oBoard = board;
 		game.m_camera = camera.GetComponent<Camera>();
 		game.m_oPlayerObject = player;
@@ -138,7 +139,9 @@ public static class BattleScene
 	public static void RegisterPrefabs()
 	{
 		Tables();
-		// A jewel's collider covers its board cell, so Physics.Raycast at a cell's screen point hits it.
+		// A jewel's collider covers its board cell, so Physics.Raycast at a cell's screen point hits
+		// it, and a drag meets no gap between two cells (a frame without a jewel under the finger
+		// cancels the swap, GameController.cs:1571-1575).
 		GameObject jewel = Prefabs.Register("Prefabs/Jewel", typeof(tk2dSpriteAnimator), typeof(Jewel));
 		jewel.GetComponent<BoxCollider>().size = new Vector3(CELL, CELL, 1);
 

@@ -167,13 +167,11 @@ public static class MapScene
 		GameObject[] aQuest = new GameObject[2];
 		for(int i = 0; i < aQuest.Length; i++)
 		{
-			aQuest[i] = Button("DailyQuestButton" + (i + 1), lPieces[0].transform, oController, "OpenDailyQuest");
-			aQuest[i].transform.localPosition = new Vector3(-130f + 260f * i, 60f, 0f);
+			aQuest[i] = Button("DailyQuestButton" + (i + 1), lPieces[0].transform, oController, "OpenDailyQuest", -130f + 260f * i, 60f);
 		}
 
 		// The HUD in the upper left: the banner (player panel), the name and the hero, and the HUD buttons.
 		GameObject oTopLeftHud = Button("TopLeftHud", oTopLeft.transform, oController, "PlayerClick");
-		oTopLeftHud.GetComponent<tk2dSprite>().SetSprite("HudBanner");
 		GameObject oGameCenter = new GameObject("ButtonGameCenter");
 		oGameCenter.transform.parent = oTopLeft.transform;
 		oGameCenter.AddComponent<Renderer>();
@@ -191,15 +189,17 @@ public static class MapScene
 		oMapScene.m_oAnchorLowerLeft = oLowerLeft;
 		oMapScene.m_oTopLeftHud = oTopLeftHud;
 		oMapScene.m_oPlayerName = Scenes.Object("PlayerName", oTopLeftHud.transform);
+		oMapScene.m_oPlayerDummy = Placeholders.With("PlayerDummy", oTopLeftHud.transform, typeof(PlayerDummy));
 		oMapScene.m_oButtonGameCenter = oGameCenter;
-		oMapScene.m_oButtonArmory = Button("ButtonArmory", oTopLeft.transform, oController, "ArmoryClick");
-		oMapScene.m_oButtonShop = Button("ButtonShop", oTopLeft.transform, oController, "ShopClick");
-		oMapScene.m_oButtonMonster = Button("ButtonMonster", oTopLeft.transform, oController, "EnemiesClick");
-		oMapScene.m_oButtonInfo = Button("ButtonInfo", oTopLeft.transform, oController, "OptionsClick");
+		oMapScene.m_oButtonArmory = Button("ButtonArmory", oTopLeft.transform, oController, "ArmoryClick", 20f, -60f);
+		oMapScene.m_oButtonShop = Button("ButtonShop", oTopLeft.transform, oController, "ShopClick", 20f, -95f);
+		oMapScene.m_oButtonMonster = Button("ButtonMonster", oTopLeft.transform, oController, "EnemiesClick", 20f, -130f);
+		oMapScene.m_oButtonInfo = Button("ButtonInfo", oTopLeft.transform, oController, "OptionsClick", 20f, -165f);
+		oGameCenter.transform.localPosition = new Vector3(20f, -200f, 0f);
 		oMapScene.m_oButtonMoreGames = Button("ButtonMoreGames", oTopRight.transform, oController, "MoreGamesClick");
-		oMapScene.m_oFacebookButton = Button("FacebookButton", oTopRight.transform, oController, "ButtonEnableFacebook");
-		oMapScene.m_oMessageItem = Button("MessageItem", oLowerLeft.transform, oController, "DisplayNewMessage");
-		oMapScene.m_oReturnFromMonsters = Button("ReturnFromMonsters", oLowerLeft.transform, oController, "EnemiesBack");
+		oMapScene.m_oFacebookButton = Button("FacebookButton", oTopRight.transform, oController, "ButtonEnableFacebook", -20f, -90f);
+		oMapScene.m_oMessageItem = Button("MessageItem", oLowerLeft.transform, oController, "DisplayNewMessage", 25f, 20f);
+		oMapScene.m_oReturnFromMonsters = Button("ReturnFromMonsters", oLowerLeft.transform, oController, "EnemiesBack", 60f, 20f);
 		oMapScene.m_oBlackStartButton = Button("BlackStartButton", oMiddle.transform, oController, "BeginGame");
 		oMapScene.m_oBlackStartButton.GetComponent<BoxCollider>().size = new Vector3(320f, 480f, 1f);
 		oMapScene.m_oBlackStartButton.GetComponent<tk2dSprite>().SetSprite("BlackCover");
@@ -207,8 +207,11 @@ public static class MapScene
 		oMapScene.m_oLogo.GetComponent<tk2dSprite>().SetSprite("Logo");
 		oMapScene.m_oStartText = Scenes.Object("StartText", oMiddle.transform);
 		Helpers.SetText(oMapScene.m_oStartText, "Tap to start");
-		oMapScene.m_pCreditsBook = Button("CreditsBook", lPieces[0].transform, oController, "ShowCredits");
+		// The credits: a book on the map opens (and closes) the credits page.
+		Button("CreditsButton", lPieces[0].transform, oController, "ShowCredits", 130f, 10f);
+		oMapScene.m_pCreditsBook = Button("CreditsBook", oMiddle.transform, oController, "ShowCredits");
 		oMapScene.m_oMapTutorialItem = Button("MapTutorialItem", oMiddle.transform, oController, "TapTutorial");
+		oMapScene.m_oMapTutorialText = Scenes.Object("MapTutorialText", oMapScene.m_oMapTutorialItem.transform);
 		oMapScene.m_oPuzzlePieces = lPieces.ToArray();
 		oMapScene.m_oSpawnArray = aSpawn;
 		oMapScene.m_oDailyQuestButtonsArray = aQuest;
@@ -225,6 +228,8 @@ public static class MapScene
 				o.transform.parent = oMiddle.transform;
 				o.name = o.name.Substring(3);
 			}
+			// The panel's own art, so that `show` lists it while it is up.
+			if(string.IsNullOrEmpty(o.GetComponent<tk2dSprite>().CurrentSpriteName)) o.GetComponent<tk2dSprite>().SetSprite(o.name);
 			o.SetActive(false);
 		}
 		oMapScene.m_oHeroSelector.GetComponent<HeroSelector>().m_oTextInput.GetComponent<tk2dUITextInput>().Text = "Hero";
@@ -240,10 +245,13 @@ public static class MapScene
 		oTouch.AddComponent<TouchListener>();
 	}
 
-	/// <summary>A placeholder button whose tap sends the method to the target.</summary>
-	private static GameObject Button(string _sName, Transform _oParent, GameObject _oTarget, string _sMethod)
+	/// <summary>A button (its sprite named after it) whose tap sends the method to the target.</summary>
+	private static GameObject Button(string _sName, Transform _oParent, GameObject _oTarget, string _sMethod, float _fX = 0f,
+		float _fY = 0f)
 	{
 		GameObject o = Scenes.Object(_sName, _oParent);
+		o.transform.localPosition = new Vector3(_fX, _fY, 0f);
+		o.GetComponent<tk2dSprite>().SetSprite(_sName);
 		o.GetComponent<BoxCollider>().size = new Vector3(30f, 30f, 1f);
 		tk2dUIItem oItem = o.GetComponent<tk2dUIItem>();
 		oItem.sendMessageTarget = _oTarget;

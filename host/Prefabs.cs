@@ -24,11 +24,16 @@ public static class Prefabs
 		Register("Prefabs/FriendSelectorManager", typeof(FriendSelectorManager));
 		Register("Prefabs/GiftItem", typeof(GiftItem));
 		Register("Prefabs/InitMessage", typeof(InitMessage));
+		Register("Prefabs/ItemBodySprite");
+		Register("Prefabs/ItemSelectedChecker");
+		Register("Prefabs/ItemSelectedCheckerBig");
 		Register("Prefabs/Jewel", typeof(Jewel), typeof(tk2dSpriteAnimator));
 		Register("Prefabs/JewelFXCombo", typeof(JewelFXComboController), typeof(tk2dSpriteAnimator));
 		Register("Prefabs/JewelSmoke", typeof(JewelSmoke), typeof(tk2dSpriteAnimator));
 		Register("Prefabs/KeysDisplay", typeof(KeysDisplay));
 		Register("Prefabs/KeysPanel", typeof(KeysPanel));
+		Register("Prefabs/Loading");
+		Register("Prefabs/LoadingFail");
 		Register("Prefabs/LoseMessage", typeof(LoseMessage));
 		Register("Prefabs/MessageDisplay", typeof(MessageDisplay));
 		Register("Prefabs/NewPriceDisplay", typeof(NewPriceDisplay));
@@ -48,8 +53,10 @@ public static class Prefabs
 		Register("Prefabs/RewardChest", typeof(RewardChest));
 		Register("Prefabs/ScoreFont", typeof(ScoreTextController));
 		Register("Prefabs/ShopPanel", typeof(ShopPanel));
+		Register("Prefabs/SignalArrow");
 		Register("Prefabs/StageMapDot", typeof(tk2dParticleSystemLite));
 		Register("Prefabs/StageMapPanel", typeof(StageMapPanel));
+		Register("Prefabs/StatsText");
 		Register("Prefabs/WinPanel", typeof(WinPanel));
 		MapScene.RegisterPrefabs();
 		BattleScene.RegisterPrefabs();
