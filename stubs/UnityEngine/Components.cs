@@ -162,13 +162,13 @@ namespace UnityEngine
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) => Raycast(ray, out hitInfo, distance);
-		// Hits the nearest (smallest world z) active object whose enabled BoxCollider (of some size) contains the ray's x and y.
-		// The ray is taken to look along +z; the distance is not checked.
+		// Hits the nearest (smallest world z) active object whose enabled BoxCollider (of some size) contains the ray's x and y;
+		// of colliders at the same z, the one whose centre is nearest the ray. The ray looks along +z; the distance is not checked.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = default(RaycastHit);
 			bool hit = false;
-			float bestZ = float.PositiveInfinity;
+			float bestZ = float.PositiveInfinity, bestD = float.PositiveInfinity;
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
@@ -181,9 +181,11 @@ namespace UnityEngine
 					if (half.x == 0f || half.y == 0f) continue; // a collider of no size is never hit
 					if (System.Math.Abs(ray.origin.x - centre.x) > System.Math.Abs(half.x) || System.Math.Abs(ray.origin.y - centre.y) > System.Math.Abs(half.y)) continue;
 					float z = centre.z - System.Math.Abs(half.z);
-					if (hit && z >= bestZ) continue;
+					float dx = ray.origin.x - centre.x, dy = ray.origin.y - centre.y, d = dx * dx + dy * dy;
+					if (hit && (z > bestZ || (z == bestZ && d >= bestD))) continue;
 					hit = true;
 					bestZ = z;
+					bestD = d;
 					hitInfo = new RaycastHit { point = new Vector3(ray.origin.x, ray.origin.y, z), distance = z - ray.origin.z, collider = box };
 				}
 			}
