@@ -181,13 +181,18 @@ public class Device
 		foreach(Transform child in t) ShowTree(child, line != null ? depth + 1 : depth, sb);
 	}
 
-	/// <summary>One object's line; null for a blank placeholder that shows nothing.</summary>
+	/// <summary>One object's line: a game object, or one with a sprite or text; null for what shows nothing (hidden renderer, blank placeholder).</summary>
 	public static string Describe(GameObject go)
 	{
 		StringBuilder sb = new StringBuilder(go.name);
 		Vector3 p = go.transform.position;
 		sb.Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.#}, {1:0.#})", p.x, p.y));
-		bool shows = !Placeholders.IsPlaceholder(go);
+		bool shows = false;
+		foreach(MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+		{
+			if(mb != null && mb.GetType().Assembly == typeof(DataCache).Assembly) shows = true;
+		}
+		if(go.renderer != null && !go.renderer.enabled) return null;
 		tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
 		if(sprite != null && !string.IsNullOrEmpty(sprite.CurrentSpriteName)) { sb.Append(" sprite=").Append(sprite.CurrentSpriteName); shows = true; }
 		tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
