@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Added to a stat label when the stat goes down: the label's text is red for a moment, then
-/// gets its colour back and this component removes itself. Several may run on one label; each
-/// keeps the label's colour from before the first one, and the ones still running keep the tint.
+/// gets its colour back and this component removes itself. Several may run on one label (and
+/// ColorTextGreen, its green twin); each keeps the label's colour from before the first one, and
+/// the ones still running keep the tint.
 /// </summary>
 public class ColorTextRed : MonoBehaviour
 {
@@ -23,14 +24,9 @@ public class ColorTextRed : MonoBehaviour
 			return;
 		}
 
-		ColorTextRed oRed = GetComponent<ColorTextRed>();
-		ColorTextGreen oGreen = GetComponent<ColorTextGreen>();
-		if(oRed != null && oRed != this)
-			m_cOriginalColor = oRed.m_cOriginalColor;
-		else if(oGreen != null)
-			m_cOriginalColor = oGreen.m_cOriginalColor;
-		else
-			m_cOriginalColor = m_oText.color;
+		// The first tint on the label, red or green, knows its colour from before.
+		ColorTextRed oFirst = GetComponent<ColorTextRed>();
+		m_cOriginalColor = oFirst != null && oFirst != this ? oFirst.m_cOriginalColor : m_oText.color;
 
 		Tint();
 	}
@@ -53,8 +49,14 @@ public class ColorTextRed : MonoBehaviour
 		Destroy(this);
 	}
 
+	protected virtual Color TintColor
+	{
+		get { return new Color(1.0f, 0.0f, 0.0f); }
+	}
+
 	private void Tint()
 	{
-		m_oText.color = new Color(1.0f, 0.0f, 0.0f, m_oText.color.a);
+		Color cTint = TintColor;
+		m_oText.color = new Color(cTint.r, cTint.g, cTint.b, m_oText.color.a);
 	}
 }
