@@ -73,6 +73,11 @@ public class Device
 			case "show":
 				Output.Write(Show(parts.Length > 1 ? parts[1] : null));
 				break;
+			case "type":
+				if(parts.Length < 3) throw new ArgumentException("type OBJECT TEXT");
+				Type(parts[1], line.Trim().Substring(4).TrimStart().Substring(parts[1].Length).Trim());
+				Frames(1);
+				break;
 			default:
 				Output.Write("unknown command: " + parts[0] + "\n");
 				break;
@@ -138,10 +143,25 @@ public class Device
 		item.Click();
 	}
 
-	/// <summary>A touch that goes down at (x1, y1), moves to (x2, y2) over a few frames and lifts.</summary>
+	/// <summary>The keyboard: the text typed into the object's text field (its tk2dUITextInput, or one under it).</summary>
+	public void Type(string objectName, string text)
+	{
+		GameObject target = Find(objectName);
+		if(target == null) throw new ArgumentException("no active object " + objectName);
+		tk2dUITextInput input = target.GetComponent<tk2dUITextInput>() ?? target.GetComponentInChildren<tk2dUITextInput>();
+		if(input == null) throw new ArgumentException(objectName + " has no text field");
+		input.Text = text;
+	}
+
+	/// <summary>
+	/// A touch that goes down at (x1, y1), moves to (x2, y2) over a few frames and lifts. The steps
+	/// are odd in number, so a drag between two neighbouring board cells never stops exactly on their
+	/// shared edge (where both jewels' colliders are as near; the battle then takes the swap back in
+	/// the frame it made it, and the two jewels settle one cell too low, GameController.cs:1591-1619).
+	/// </summary>
 	public void Drag(float x1, float y1, float x2, float y2)
 	{
-		const int STEPS = 6;
+		const int STEPS = 5;
 		Engine.SetMouse(new Vector3(x1, y1, 0), true);
 		Frames(1);
 		for(int i = 1; i <= STEPS; i++)

@@ -56,6 +56,7 @@ public static class MapScene
 		Placeholders.Carriers["HeroSelector.m_oTextInput"] = new[] { typeof(tk2dUITextInput) };
 		Placeholders.ArrayLengths["HeroSelector.m_oHeadsButtonsSprites"] = 7;
 		Placeholders.Carriers["StanSpeak.m_oStanMouth"] = new[] { animator };
+		Placeholders.Carriers["MessageDisplay.m_oHand"] = new[] { animator };
 		Placeholders.Carriers["StanSpeak.m_oStanAdditional"] = new[] { animator };
 		Placeholders.Carriers["StageMapPanel.m_oEnemySprite"] = new[] { animator };
 		Placeholders.Carriers["StageMapPanel.m_oContentFriends"] = new[] { typeof(FriendsManager) };

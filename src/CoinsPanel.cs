@@ -298,6 +298,7 @@ public class CoinsPanel : MonoBehaviour {
 	public void GetCoinsFromFriends() {
 		if(m_bCanDoSomething) {
 			if(!FB.IsLoggedIn) {		
+				m_bCanDoSomething = false;
 				DataCache.SetCoinsPanel(this);
 				GameObject oPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/QuestionFacebook"));
 				
@@ -312,8 +313,8 @@ public class CoinsPanel : MonoBehaviour {
 				SendGift();
 			}
 		}
-		// The panel closes on every path, including when the Facebook question prompt is shown or
-		// the flag blocks the request.
+		// The panel closes after a request; while the Facebook question is up the flag keeps it
+		// open, so that its login coroutines can run.
 		ExitCoinsPanel();
 	}
 	

@@ -110,19 +110,19 @@ public static class DailyQuestManager
 
 	// Set if the quest has been started
 	public static void SetDailyQuestStarted(bool _bStatus)
-	{	m_bDailyQuestStarted = _bStatus;								}
+	{	m_bDailyQuestStarted = _bStatus;	DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DAILY_QUEST_STARTED, _bStatus ? 1 : 0);	}
 
 	// Set if the quest has been ended to claim reward
 	public static void SetDailyQuestFinished(bool _bStatus)
-	{	m_bDailyQuestFinished = _bStatus;								}
+	{	m_bDailyQuestFinished = _bStatus;	DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DAILY_QUEST_FINISHED, _bStatus ? 1 : 0);	}
 	
 	// Set if the quest has been rewarded
 	public static void SetGiftReceived(bool _bStatus)
-	{	m_bDailyQuestGiftReceived = _bStatus;							}
+	{	m_bDailyQuestGiftReceived = _bStatus;	DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DAILY_QUEST_RECEIVED, _bStatus ? 1 : 0);	}
 
 	// If quest fully completed (to get rid of it)
 	public static void SetDailyQuestCompleted(bool _bStatus)
-	{	m_bDailyQuestDone = _bStatus;									}
+	{	m_bDailyQuestDone = _bStatus;	DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DAILY_QUEST_DONE, _bStatus ? 1 : 0);	}
 
 	// Set type of prize
 	public static void SetDailyQuestReward(int _iType)
@@ -248,7 +248,7 @@ public static class DailyQuestManager
 			{
 				// Once finished, the guard above stops further counting. The progress stays at the
 				// value that reached the target until a new quest is added.
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 		}
 	}
@@ -263,7 +263,7 @@ public static class DailyQuestManager
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 		}
 	}
@@ -278,7 +278,7 @@ public static class DailyQuestManager
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 		}
 	}
@@ -295,7 +295,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated = _iScore;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			else
 			{
@@ -320,7 +320,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated += _iScore;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}	
@@ -337,7 +337,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -367,7 +367,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -383,7 +383,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -412,7 +412,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -428,7 +428,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -444,7 +444,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -460,7 +460,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -475,7 +475,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -490,7 +490,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -505,7 +505,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -520,7 +520,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -535,7 +535,7 @@ public static class DailyQuestManager
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
-				m_bDailyQuestFinished = true;
+				SetDailyQuestFinished(true);
 			}
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}

@@ -366,6 +366,7 @@ public class DiamondsPanel : MonoBehaviour {
 		{
 			if (FB.IsLoggedIn == false)
 			{
+				m_bCanDoSomething = false;
 				// Re-registers this panel so the Facebook question prompt can call back
 				// EnableFacebook or SkipFacebook.
 				DataCache.SetDiamondsPanel(this);

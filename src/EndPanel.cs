@@ -118,6 +118,7 @@ public class EndPanel : MonoBehaviour {
 			Helpers.FadeInRecursive(m_oEnergyObject);
 		}
 
+		NoodleBackHandler.setStateWithDelegate(NoodleBackHandler.State.END_PANEL, new NoodleBackHandler.BackDelegate(exitGame));
 		m_bCanDoSomething = true;
 		
 		displayDiamondsLeft();

@@ -1964,7 +1964,7 @@ public class GameController : MonoBehaviour
 		
 		List<GameObject> aJokerColorJewels = new List<GameObject>();
 		
-		SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_MULTICOLOR, 0.02f);
+		StartCoroutine(SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_MULTICOLOR, 0.02f));
 		
 		for (int y = 0; y < m_iBoardSize; y++) {
 			for (int x = 0; x < m_iBoardSize; x++) {
@@ -2037,7 +2037,7 @@ public class GameController : MonoBehaviour
         
         ResetTimeForRemove();
        	
-		SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_MULTICOLOR, 0.02f);
+		StartCoroutine(SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_MULTICOLOR, 0.02f));
 		
 		bool bHasRocks = false;
 
@@ -3419,7 +3419,7 @@ public class GameController : MonoBehaviour
 							{
 								case Jewel.JColorType.ATTACK_RED_HORIZONTAL:
 								case Jewel.JColorType.MAGIC_PURPLE_HORIZONTAL:	
-									SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_LINE, fDelayWithBonus);
+									StartCoroutine(SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_LINE, fDelayWithBonus));
 									
 									GetJewelWithPosition(x, y ).SetLaunchedSpecial( true );
 									bChanged = true;
@@ -3458,7 +3458,7 @@ public class GameController : MonoBehaviour
 									break;
 								case Jewel.JColorType.ATTACK_RED_VERTICAL:
 								case Jewel.JColorType.MAGIC_PURPLE_VERTICAL:
-									SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_LINE, fDelayWithBonus);
+									StartCoroutine(SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_LINE, fDelayWithBonus));
 									
 									GetJewelWithPosition(x, y ).SetLaunchedSpecial( true );
 									bChanged = true;
@@ -3492,7 +3492,7 @@ public class GameController : MonoBehaviour
 									break;
 								case Jewel.JColorType.ATTACK_RED_CROSS:
 								case Jewel.JColorType.MAGIC_PURPLE_CROSS:
-									SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_LINE, fDelayWithBonus);
+									StartCoroutine(SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_LINE, fDelayWithBonus));
 									
 									GetJewelWithPosition(x, y ).SetLaunchedSpecial( true );
 									bChanged = true;
@@ -3559,7 +3559,7 @@ public class GameController : MonoBehaviour
 									break;
 								
 								case Jewel.JColorType.BOMB_ORANGE:
-									SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_EXPLOSION, fDelayWithBonus+0.01f);
+									StartCoroutine(SoundManager.PlaySoundWithDelay(SoundManager.FX_LIST.FX_EXPLOSION, fDelayWithBonus+0.01f));
 									
 									GetJewelWithPosition(x, y ).SetLaunchedSpecial( true );
 									bChanged = true;
@@ -4096,10 +4096,9 @@ public class GameController : MonoBehaviour
                 iBonus = (int)(m_oPlayerController.GetHealthTotal() * fBonusMulti);
 
 				m_oPlayerController.UseHealthPU();
-				// Green runs double with, and use up, the same m_iMagicx2 charge as magic runs.
-				if(m_oPlayerController.m_iMagicx2 > 0){
+				if(m_oPlayerController.m_iHealthx2 > 0){
 					iBonus *= 2;
-					m_oPlayerController.m_iMagicx2 -= 1;
+					m_oPlayerController.m_iHealthx2 -= 1;
 				}
 				
 				int iDmgTotalHealth =  (1 + (iBonus + UnityEngine.Random.Range(0, (int)(iBonus * 0.25f))));
@@ -4874,15 +4873,14 @@ public class GameController : MonoBehaviour
 	
 	/// <summary>
 	/// Changes up to _iQuant random convertible pieces to the given type, trying at most 100 times.
-	/// The int Random.Range stops at 6, so the last row and column are never picked.
 	/// </summary>
 	public void ConvertJewelTypePU( Jewel.JColorType _eTagColorConvert, int _iQuant){
 		int iProtectedLoop = 100;
 		while( _iQuant > 0 && iProtectedLoop > 0 ){
 			iProtectedLoop --;
 			
-			int iX = UnityEngine.Random.Range( 0, (int)( m_iBoardSize - 1 ));
-			int iY = UnityEngine.Random.Range( 0, (int)( m_iBoardSize - 1 ));
+			int iX = UnityEngine.Random.Range( 0, (int)( m_iBoardSize ));
+			int iY = UnityEngine.Random.Range( 0, (int)( m_iBoardSize ));
 						
 			if( IsJewelAt( iX, iY ) 
 				&& IsColorAvailableForPU( GetColorWithJewelMapPosition( iX, iY ) ) //colors that can be modified and no goast

@@ -62,7 +62,6 @@ public class GiftItem :	MonoBehaviour
 
 	public void UseIt()
 	{
-		Helpers.FadeOutRecursiveDeactive(this.gameObject);
 		// This flag blocks repeated taps while a prompt or login is in progress. SkipFacebook, a
 		// failed login, or a ReloadMapState of -1 sets it back to true.
 		if (this.m_bCanDoSomething)
@@ -87,6 +86,7 @@ public class GiftItem :	MonoBehaviour
 			}
 			else
 			{
+				Helpers.FadeOutRecursiveDeactive(this.gameObject);
 				SendGift();
 			}
 		}

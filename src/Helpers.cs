@@ -186,8 +186,8 @@ public static class Helpers
     
     public static string GetRandomName()
     {
-        // The int overload of Random.Range leaves out the upper bound, so this draws 0 to 6.
-        switch (UnityEngine.Random.Range(0, 7))
+        // The int overload of Random.Range leaves out the upper bound, so this draws 0 to 7.
+        switch (UnityEngine.Random.Range(0, 8))
         {
             case 0:
             default:

@@ -336,6 +336,7 @@ public class KeysPanel : MonoBehaviour
 			// EnableFacebook or SkipFacebook.
 			if(!FB.IsLoggedIn)
 			{
+				m_bCanDoSomething = false;
 				DataCache.SetKeysPanel(this);
 				GameObject oQuestion = (GameObject)Instantiate(Resources.Load("Prefabs/QuestionFacebook"));
                 if(DataCache.m_eStageDisplayed == DEFS.SCREEN_DISPLAYED.SCREEN_MAP_SCENE)
@@ -395,6 +396,7 @@ public class KeysPanel : MonoBehaviour
 		{
 			Helpers.FadeInRecursive(gameObject);
 		}
+		m_bCanDoSomething = true;
 	}
 
 	public void NoClose()

@@ -2326,7 +2326,7 @@ public class MapSceneController : MonoBehaviour
             else
             {
                 int iSeconds = TimeController.GetSecondsUntilNextHeartRecovered();
-                if( iSeconds == 0 )
+                if( iSeconds <= 0 )
                 {
                     TimeController.RecoverEnergy(1, true);
 
@@ -2460,6 +2460,7 @@ public class MapSceneController : MonoBehaviour
             }
             else if (SocialManager.ReloadMapState == -1)
             {
+                RemoveFailLoading();
                 DataCache.getPlayerData().SaveData();
 
                 EnableButtons();

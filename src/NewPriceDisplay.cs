@@ -4,7 +4,8 @@ using UnityEngine;
 /// Shows what a reward chest gave (Prefabs/NewPriceDisplay), made by RewardChest.TapItem. The chest
 /// has already credited the prize and destroys itself 0.6 s after the tap, so this display takes
 /// over: it stays for a moment (or until tapped) and then goes on. In the battle it opens the win
-/// panel, which the chest no longer does; on the map it saves and refreshes the HUD counters.
+/// panel, which the chest no longer does; on the map it saves (through the daily login popup when
+/// the chest is its prize) and refreshes the HUD counters.
 /// </summary>
 public class NewPriceDisplay : MonoBehaviour {
 
@@ -40,9 +41,16 @@ public class NewPriceDisplay : MonoBehaviour {
 			DataCache.getGameController().m_oWinPanel.SetActive(true);
 			DataCache.getGameController().m_oWinPanel.GetComponent<WinPanel>().DisplayPanel();
 		} else {
-			DataCache.getPlayerData().SaveData();
-			if (DataCache.getMapSceneController() != null) {
-				DataCache.getMapSceneController().UpdateLabelsValues();
+			MapSceneController oMap = DataCache.getMapSceneController();
+			if (oMap != null && oMap.m_oDailyGift != null && oMap.m_oDailyGift.activeSelf) {
+				// A daily login chest: its popup waited for the prize behind it, and now saves,
+				// gives the map back and goes.
+				oMap.m_oDailyGift.GetComponent<DailyLoginChests>().DeactiveAndRemove();
+			} else {
+				DataCache.getPlayerData().SaveData();
+			}
+			if (oMap != null) {
+				oMap.UpdateLabelsValues();
 			}
 		}
 

@@ -122,7 +122,8 @@ public static class PaymnetManagerExample
 		IOSStoreKitResponce oResponce = _oEvent.data as IOSStoreKitResponce;
 		string sProductId = (oResponce != null && !string.IsNullOrEmpty(oResponce.productIdentifier)) ? oResponce.productIdentifier : m_sProductBuying;
 		m_sProductBuying = string.Empty;
-		Debug.Log("PaymnetManagerExample - purchase of " + sProductId + " failed: " + (oResponce != null ? oResponce.error : string.Empty));
+		// The one-time products bought straight from the store (the shop panel) are not named here.
+		Debug.Log("PaymnetManagerExample - purchase " + (sProductId.Length > 0 ? "of " + sProductId + " " : string.Empty) + "failed: " + (oResponce != null ? oResponce.error : string.Empty));
 
 		if(sProductId.StartsWith("hoh_get_coins_"))
 		{

@@ -1135,6 +1135,8 @@ public class PlayerData {
 
         m_iSuccessiveDay = PlayerPrefs.GetInt("SuccessiveDay");
 
+        m_oLastQuestDateChecked = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastQuestDateChecked")));
+        m_sLastQuestId = PlayerPrefs.GetString("LastQuestId");
 
 
         string sAux_LastDateSaved = PlayerPrefs.GetString("LastDateSaved");

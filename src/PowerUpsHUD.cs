@@ -367,22 +367,22 @@ public class PowerUpsHUD : MonoBehaviour
                 }
             case PowerUpsDefinitions.POWERUPS_DATA.PU_NEXT_DEFENSE_X:
                 {
-                    DataCache.getPlayerController().m_iMagicx2 += _iLevel+1;
+                    DataCache.getPlayerController().m_iDefensex2 += _iLevel+1;
                     break;
                 }
             case PowerUpsDefinitions.POWERUPS_DATA.PU_NEXT_MAGIC_X:
                 {
-                    DataCache.getPlayerController().m_iDefensex2 += _iLevel+1;
+                    DataCache.getPlayerController().m_iMagicx2 += _iLevel+1;
                     break;
                 }
             case PowerUpsDefinitions.POWERUPS_DATA.PU_NEXT_HEAL_X:
                 {
-                    DataCache.getPlayerController().m_iManax2 += _iLevel+1;
+                    DataCache.getPlayerController().m_iHealthx2 += _iLevel+1;
                     break;
                 }
             case PowerUpsDefinitions.POWERUPS_DATA.PU_NEXT_MANA_X:
                 {
-                    DataCache.getPlayerController().m_iHealthx2 += _iLevel+1;
+                    DataCache.getPlayerController().m_iManax2 += _iLevel+1;
                     break;
                 }
             case PowerUpsDefinitions.POWERUPS_DATA.PU_NEXT_CHAIN_X:

@@ -88,8 +88,8 @@ public class ProgressBar : MonoBehaviour
 
   public void SetValue(int _iValue)
   {
-    // Redraws from the given value, not from the stored one. Example: 30 of max 120 gives scale
-    // 0.25; values outside 0..max are clamped.
+    // Example: 30 of max 120 gives scale 0.25; values outside 0..max are clamped.
+    m_iActualValue = _iValue;
     float _fScale = (float)_iValue/(float)m_iMaxValue;
 
     if(_fScale < 0)

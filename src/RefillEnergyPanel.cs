@@ -381,8 +381,8 @@ public class RefillEnergyPanel : MonoBehaviour
 
     void RequestFriendHelp() {
   		
-  		// Input is blocked while a close or purchase step is in progress. In every other case the
-  		// panel is closed after the request or login prompt.
+  		// Input is blocked while a close or purchase step is in progress. The panel is closed after
+  		// a request; while the login prompt is up the cleared flag keeps it open.
   		if(m_bCanDoSomething == false)
   		{
   			return;
@@ -391,6 +391,7 @@ public class RefillEnergyPanel : MonoBehaviour
   		{
   			if(FB.IsLoggedIn == false) {
   				
+		  		m_bCanDoSomething = false;
 		  		// Registered again so the login prompt can find this panel and call EnableFacebook
 		  		// or SkipFacebook on it.
 		  		DataCache.SetRefillEnergyPanel(this);

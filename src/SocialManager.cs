@@ -481,7 +481,7 @@ public static class SocialManager
 	{
 		if (DataCache.getPlayerData().GetAttribValue(DEFS.ATTRIBS.PARSE_IS_LINKED_WITH_FACEBOOK) ==1 && FB.IsLoggedIn)
 		{
-			ParseQuery<ParseObject> oQuery = ParseObject.GetQuery("UserParse_UserFacebook").WhereEqualTo("User", ParseUser.CurrentUser);
+			ParseQuery<ParseObject> oQuery = ParseObject.GetQuery("UserFacebook").WhereEqualTo("UserId", FB.UserId);
 
 			oQuery.FirstAsync().ContinueWith(_oTask01 =>
 			{

@@ -1,12 +1,15 @@
 // Stand-in for the Facebook SDK for Unity (5.x/6.0 API): the global FB and FBResult and the delegates and HttpMethod of
-// namespace Facebook. There is no Facebook here: Init completes at once, Login signs in one local player whose id and first
+// namespace Facebook. There is no Facebook here: Init completes, Login signs in one local player whose id and first
 // name come from the environment variables FACEBOOK_USER_ID (default "100000000000001") and FACEBOOK_USER_NAME (default
 // "Player"), API answers "/me..." with that player and no friends, and AppRequest answers with no recipients.
-// Every callback is called at once, on the calling thread.
+// As from Facebook's servers, every answer (the callback, and the login state it brings) comes at the next frame, on the
+// frame loop's thread. As the SDK keeps its session on the device, a login is kept in the device's PlayerPrefs (key
+// "FB.StandIn.Session": "id\nname") until Logout, and Init signs that player in again when the game starts anew.
 using System;
 using System.Collections.Generic;
 using Facebook;
 using Facebook.MiniJSON;
+using UnityEngine;
 
 namespace Facebook
 {
@@ -37,6 +40,7 @@ public static class FB
 {
 	private const string DEFAULT_USER_ID = "100000000000001";
 	private const string DEFAULT_USER_NAME = "Player";
+	private const string SESSION_KEY = "FB.StandIn.Session";
 
 	private static bool m_bIsInitialized = false;
 	private static bool m_bIsLoggedIn = false;
@@ -52,22 +56,30 @@ public static class FB
 	/// <summary>A local placeholder while logged in (no real token exists here), "" otherwise.</summary>
 	public static string AccessToken { get { return m_sAccessToken; } }
 
+	/// <summary>Completes at the next frame, with the player of the session kept on the device (if any) signed in.</summary>
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
 	{
-		m_bIsInitialized = true;
-		if (onInitComplete != null)
-			onInitComplete();
+		Engine.Post(() =>
+		{
+			m_bIsInitialized = true;
+			string[] aSession = PlayerPrefs.GetString(SESSION_KEY, "").Split('\n');
+			if (aSession.Length == 2 && !m_bIsLoggedIn)
+				SignIn(aSession[0], aSession[1]);
+			if (onInitComplete != null)
+				onInitComplete();
+		});
 	}
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		m_sUserId = Setting("FACEBOOK_USER_ID", DEFAULT_USER_ID);
-		m_sUserName = Setting("FACEBOOK_USER_NAME", DEFAULT_USER_NAME);
-		m_sAccessToken = "local-session-" + m_sUserId;
-		m_bIsLoggedIn = true;
-		Answer(callback, new Dictionary<string, object>
+		Engine.Post(() =>
 		{
-			{ "is_logged_in", true }, { "user_id", m_sUserId }, { "access_token", m_sAccessToken }
+			SignIn(Setting("FACEBOOK_USER_ID", DEFAULT_USER_ID), Setting("FACEBOOK_USER_NAME", DEFAULT_USER_NAME));
+			PlayerPrefs.SetString(SESSION_KEY, m_sUserId + "\n" + m_sUserName);
+			Call(callback, new Dictionary<string, object>
+			{
+				{ "is_logged_in", true }, { "user_id", m_sUserId }, { "access_token", m_sAccessToken }
+			});
 		});
 	}
 
@@ -77,6 +89,15 @@ public static class FB
 		m_sUserId = "";
 		m_sUserName = "";
 		m_sAccessToken = "";
+		PlayerPrefs.DeleteKey(SESSION_KEY);
+	}
+
+	private static void SignIn(string userId, string userName)
+	{
+		m_sUserId = userId;
+		m_sUserName = userName;
+		m_sAccessToken = "local-session-" + m_sUserId;
+		m_bIsLoggedIn = true;
 	}
 
 	/// <summary>"/me..." gives the local player (id, first_name, name, and an empty friends list when the query asks
@@ -87,8 +108,7 @@ public static class FB
 		bool bIsMe = sPath == "me" || sPath.StartsWith("me?") || sPath.StartsWith("me/");
 		if (!m_bIsLoggedIn || !bIsMe || method != HttpMethod.GET)
 		{
-			if (callback != null)
-				callback(new FBResult("", m_bIsLoggedIn ? "Facebook is not available here: " + query : "Not logged in"));
+			Fail(callback, m_bIsLoggedIn ? "Facebook is not available here: " + query : "Not logged in");
 			return;
 		}
 		Dictionary<string, object> oMe = new Dictionary<string, object>
@@ -106,8 +126,7 @@ public static class FB
 	{
 		if (!m_bIsLoggedIn)
 		{
-			if (callback != null)
-				callback(new FBResult("", "Not logged in"));
+			Fail(callback, "Not logged in");
 			return;
 		}
 		m_iLastRequestId++;
@@ -117,10 +136,22 @@ public static class FB
 		});
 	}
 
+	/// <summary>The answer comes at the next frame.</summary>
 	private static void Answer(FacebookDelegate callback, Dictionary<string, object> answer)
+	{
+		Engine.Post(() => Call(callback, answer));
+	}
+
+	private static void Call(FacebookDelegate callback, Dictionary<string, object> answer)
 	{
 		if (callback != null)
 			callback(new FBResult(Json.Serialize(answer)));
+	}
+
+	private static void Fail(FacebookDelegate callback, string error)
+	{
+		if (callback != null)
+			Engine.Post(() => callback(new FBResult("", error)));
 	}
 
 	private static string Setting(string name, string fallback)

@@ -1,7 +1,8 @@
 // Stand-in for prime31's GoogleIAB (Google In-App Billing plug-in). No store and no payment exist here: init answers
 // that billing is supported (the licence key is neither checked nor used, and no key is made for the placeholder);
-// queryInventory lists the asked products with a placeholder price and no purchases, so a restore finds nothing owned;
-// purchaseProduct answers with purchaseFailedEvent (unpaid). The answers come on the next frame (see GoogleIABManager).
+// queryInventory lists the asked products with a placeholder price and, as owned, only what a test made pay and was not
+// consumed (so a restore finds nothing owned otherwise); purchaseProduct answers with purchaseFailedEvent (unpaid).
+// The answers come on the next frame (see GoogleIABManager).
 // Test-facing addition (not prime31 API): TestMakePurchasesSucceed.
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,8 +15,8 @@ public static class GoogleIAB
 
 	private static bool m_bIsInitialized = false;
 	private static int m_iLastToken = 0;
-	/// <summary>The skus that a test made pay and that are not consumed yet.</summary>
-	private static readonly List<GooglePurchase> m_oUnconsumed = new List<GooglePurchase>();
+	/// <summary>The skus that a test made pay and that are not consumed yet (the store's owned items).</summary>
+	private static List<GooglePurchase> m_oUnconsumed = new List<GooglePurchase>();
 
 	public static void init(string publicKey)
 	{
@@ -35,7 +36,7 @@ public static class GoogleIAB
 		if (skus != null)
 			foreach (string sku in skus)
 				oProducts.Add(new GoogleSkuInfo(sku, sku, sku, "$0.99", "990000"));
-		GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(), oProducts);
+		GoogleIABManager.QueryInventorySucceeded(new List<GooglePurchase>(m_oUnconsumed), oProducts);
 	}
 
 	public static void purchaseProduct(string sku, string developerPayload = "")

@@ -1,7 +1,8 @@
 // Stand-in for the Task that the Parse SDK for Unity hands back. The game's server is not here, so every Parse call is
-// already finished when it returns; these tasks are plain System.Threading.Tasks tasks that are complete, and their
-// ContinueWith(action) runs the action at once on the calling thread (as the frame loop's thread is the only one that
-// should touch the game), where the stock ContinueWith would run it on the thread pool. As with the stock ContinueWith,
+// already finished when it returns; these tasks are plain System.Threading.Tasks tasks that are complete. Their
+// ContinueWith(action) runs the action at the next frame, on the frame loop's thread (the only one that should touch the
+// game), as the answer of a real server comes some time after the call (the stock ContinueWith would run it on the thread
+// pool): the game sets its flags after starting a call and polls them from coroutines. As with the stock ContinueWith,
 // an exception thrown by the action is not rethrown but ends up in the returned task (and is logged with
 // Debug.LogException).
 using System;
@@ -18,7 +19,7 @@ namespace Parse
 
 		public new Task ContinueWith(Action<Task> continuationAction)
 		{
-			return ParseTasks.RunNow(() => continuationAction(this));
+			return ParseTasks.RunLater(() => continuationAction(this));
 		}
 	}
 
@@ -31,24 +32,29 @@ namespace Parse
 
 		public new Task ContinueWith(Action<Task<T>> continuationAction)
 		{
-			return ParseTasks.RunNow(() => continuationAction(this));
+			return ParseTasks.RunLater(() => continuationAction(this));
 		}
 	}
 
 	internal static class ParseTasks
 	{
-		internal static Task RunNow(Action action)
+		internal static Task RunLater(Action action)
 		{
-			try
+			TaskCompletionSource<bool> oDone = new TaskCompletionSource<bool>();
+			UnityEngine.Engine.Post(() =>
 			{
-				action();
-				return Task.CompletedTask;
-			}
-			catch (Exception e)
-			{
-				UnityEngine.Debug.LogException(e);
-				return Task.FromException(e);
-			}
+				try
+				{
+					action();
+					oDone.SetResult(true);
+				}
+				catch (Exception e)
+				{
+					UnityEngine.Debug.LogException(e);
+					oDone.SetException(e);
+				}
+			});
+			return oDone.Task;
 		}
 	}
 }

@@ -24,6 +24,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, int> s_Order = new Dictionary<Type, int>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_Methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static string s_PendingLevel;
+		static readonly List<KeyValuePair<int, Action>> s_Posted = new List<KeyValuePair<int, Action>>();
 		const double Epsilon = 1e-5;
 
 		/// <summary>Set by the host: builds the named scene after Application.LoadLevel has cleared the old one.</summary>
@@ -31,8 +32,8 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by game callbacks (Unity logs them and goes on); also printed to standard error.</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
-		/// <summary>One frame: time advances, Start, FixedUpdate, Update, Invokes, coroutines, LateUpdate, end-of-frame Destroy,
-		/// then a pending Application.LoadLevel.</summary>
+		/// <summary>One frame: time advances, Start, the services' answers (Post), FixedUpdate, Update, Invokes, coroutines,
+		/// LateUpdate, end-of-frame Destroy, then a pending Application.LoadLevel.</summary>
 		public static void Step(float dt)
 		{
 			if (s_InFrame) throw new InvalidOperationException("Engine.Step called during a frame");
@@ -49,6 +50,7 @@ namespace UnityEngine
 				List<MonoBehaviour> list = s_Order.Count == 0 ? new List<MonoBehaviour>(s_Behaviours) : s_Behaviours.OrderBy(b => OrderOf(b.GetType())).ToList();
 				foreach (MonoBehaviour b in list)
 					if (b.m_Running && !b.m_Started && b.m_CreatedFrame < s_Frame && !b.m_Destroyed) { b.m_Started = true; CallMessage(b, "Start"); }
+				RunPosted();
 				foreach (MonoBehaviour b in list) if (b.m_Running && b.m_Started && !b.m_Destroyed) CallMessage(b, "FixedUpdate");
 				foreach (MonoBehaviour b in list) if (b.m_Running && b.m_Started && !b.m_Destroyed) CallMessage(b, "Update");
 				ProcessInvokes();
@@ -69,7 +71,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_Objects.ToArray()) if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
 			foreach (GameObject go in s_Objects) go.m_Destroyed = true;
-			s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_PendingDestroys.Clear();
+			s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_PendingDestroys.Clear(); s_Posted.Clear();
 			s_PendingLevel = null;
 			s_Time = 0; s_RealTime = 0; s_DeltaTime = 0; s_Frame = 0; Time.timeScale = 1f;
 			Resources.Clear();
@@ -262,6 +264,22 @@ namespace UnityEngine
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
+		}
+
+		// ---- answers of outside services ----
+		/// <summary>For the service stand-ins (Facebook, Parse): the action runs at the next frame, after Start and before
+		/// FixedUpdate, as an answer that came over the network since the last frame; an exception it throws is logged.</summary>
+		internal static void Post(Action action) => s_Posted.Add(new KeyValuePair<int, Action>(s_Frame, action));
+
+		static void RunPosted()
+		{
+			var due = s_Posted.Where(p => p.Key < s_Frame).ToList();
+			s_Posted.RemoveAll(p => p.Key < s_Frame);
+			foreach (var p in due)
+			{
+				try { p.Value(); }
+				catch (Exception e) { Report(e); }
+			}
 		}
 
 		// ---- Invoke ----

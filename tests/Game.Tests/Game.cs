@@ -23,6 +23,9 @@ public class Game : IDisposable
 	public Game()
 	{
 		SaveFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".save");
+		// A new player on a new server: the Parse stand-in's objects, users and registered cloud answers are gone
+		// (they outlive game.Start(), as a server outlives a restart of the game).
+		Parse.ParseCloud.Reset();
 		Start();
 	}
 
