@@ -10,8 +10,6 @@ using UnityEngine;
 /// </summary>
 public static class Placeholders
 {
-	private class Marker : MonoBehaviour { }
-
 	/// <summary>Inspector fields that must carry game components ("Class.field").</summary>
 	public static readonly Dictionary<string, Type[]> Carriers = new Dictionary<string, Type[]>();
 
@@ -20,11 +18,6 @@ public static class Placeholders
 
 	/// <summary>Inspector fields left empty on purpose ("Class.field").</summary>
 	public static readonly HashSet<string> LeftEmpty = new HashSet<string>();
-
-	public static bool IsPlaceholder(GameObject go)
-	{
-		return go.GetComponent<Marker>() != null;
-	}
 
 	/// <summary>A blank object with a renderer, a collider that nothing hits, a sprite, a label and a button.</summary>
 	public static GameObject New(string name, Transform parent)
@@ -35,7 +28,6 @@ public static class Placeholders
 			go.transform.parent = parent;
 			go.transform.localPosition = new Vector3(0, 0, 0);
 		}
-		go.AddComponent<Marker>();
 		AddVisuals(go);
 		return go;
 	}
