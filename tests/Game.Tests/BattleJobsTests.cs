@@ -16,18 +16,7 @@ public class BattleJobsTests
 	/// </summary>
 	internal static void ToMap(Game game, int stage, Action<PlayerData> prepare = null)
 	{
-		game.Run("press MapSceneController BeginGame", "wait 1", "press QuestionFacebook CancelFacebook", "wait 1", "press HeroSelector FinishButton", "wait 3");
-		PlayerData player = Game.Player;
-		for(int i = 1; i < stage; i++)
-		{
-			player.SetLevelScoreValue(i, 1000);
-			player.SetLevelStatsValue(i, 5);
-			player.SetLevelComplete(i, 3);
-		}
-		player.SetAttribValue(DEFS.ATTRIBS.TUT_FIRST_SCREEN, 1);
-		if(prepare != null) prepare(player);
-		player.SaveData();
-		game.Start();
+		game.Played(stage - 1, prepare);
 		game.Run("press MapSceneController BeginGame", "wait 3");
 	}
 

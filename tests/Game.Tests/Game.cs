@@ -55,6 +55,34 @@ public class Game : IDisposable
 		return printed;
 	}
 
+	/// <summary>A first run: the title screen, the Facebook question and the hero selector, onto the map.</summary>
+	public void NewHero()
+	{
+		Run("press MapSceneController BeginGame", "wait 1", "press QuestionFacebook CancelFacebook", "wait 1",
+			"press HeroSelector FinishButton", "wait 3");
+	}
+
+	/// <summary>
+	/// A new hero who has won stages 1 to `stages` (score 1000, three stars, in 5 moves or as many as
+	/// `moves` gives for the stage) and has seen the first screen's tutorial, with the save changed by
+	/// `prepare`; the program is restarted on the title screen.
+	/// </summary>
+	public void Played(int stages, Action<PlayerData> prepare = null, Func<int, int> moves = null)
+	{
+		NewHero();
+		PlayerData player = Player;
+		for(int i = 1; i <= stages; i++)
+		{
+			player.SetLevelScoreValue(i, 1000);
+			player.SetLevelStatsValue(i, moves == null ? 5 : moves(i));
+			player.SetLevelComplete(i, 3);
+		}
+		player.SetAttribValue(DEFS.ATTRIBS.TUT_FIRST_SCREEN, 1);
+		if(prepare != null) prepare(player);
+		player.SaveData();
+		Start();
+	}
+
 	public static PlayerData Player { get { return DataCache.getPlayerData(); } }
 
 	public static int Attrib(DEFS.ATTRIBS a) { return Player.GetAttribValue(a); }

@@ -9,13 +9,6 @@ using Xunit;
 /// </summary>
 public class MapJobsTests
 {
-	/// <summary>A first run: the title, the Facebook question and the hero selector, onto the map.</summary>
-	internal static void NewHero(Game game)
-	{
-		game.Run("press MapSceneController BeginGame", "wait 1", "press QuestionFacebook CancelFacebook", "wait 1",
-			"press HeroSelector FinishButton", "wait 3");
-	}
-
 	/// <summary>
 	/// A player who has won stages 1 to n (in 5 moves, or as many as `moves` gives for the stage), recorded as WinPanel
 	/// records a win, with the map's first tutorials seen; the program is restarted and, unless told not to, past the
@@ -24,20 +17,12 @@ public class MapJobsTests
 	internal static void Played(Game game, int stages, Func<int, int> moves = null, bool begin = true,
 		bool hudTutorial = false, Action<PlayerData> also = null)
 	{
-		NewHero(game);
-		PlayerData p = Game.Player;
-		for(int n = 1; n <= stages; n++)
+		game.Played(stages, p =>
 		{
-			p.SetLevelScoreValue(n, 1000);
-			p.SetLevelStatsValue(n, moves == null ? 5 : moves(n));
-			p.SetLevelComplete(n, 3);
-		}
-		p.SetAttribValue(DEFS.ATTRIBS.LAST_STAGE_PLAYED, stages);
-		p.SetAttribValue(DEFS.ATTRIBS.TUT_FIRST_SCREEN, 1);
-		p.SetAttribValue(DEFS.ATTRIBS.TUT_MAP_HUD, hudTutorial ? 0 : 1);
-		if(also != null) also(p);
-		p.SaveData();
-		game.Start();
+			p.SetAttribValue(DEFS.ATTRIBS.LAST_STAGE_PLAYED, stages);
+			p.SetAttribValue(DEFS.ATTRIBS.TUT_MAP_HUD, hudTutorial ? 0 : 1);
+			if(also != null) also(p);
+		}, moves);
 		// The stage after the last one won appears on the map in the first seconds.
 		if(begin) game.Run("press MapSceneController BeginGame", "wait 3");
 	}
@@ -161,7 +146,7 @@ public class MapJobsTests
 	{
 		using(Game game = new Game())
 		{
-			NewHero(game);
+			game.NewHero();
 			Assert.Contains("I am King Stanley", game.Run("press Stage1", "wait 1", "show m_oMessage"));
 			Assert.Contains("Odd things are happening", game.Run("press StanSpeaker TapStan", "show m_oMessage"));
 			game.Run("press StanSpeaker TapStan", "wait 2");

@@ -16,7 +16,7 @@ public class OptionsJobsTests
 
 	private static void ToOptions(Game game)
 	{
-		ShopJobsTests.NewHero(game);
+		game.NewHero();
 		game.Run("press MapSceneController OptionsClick", "wait 1");
 	}
 
@@ -134,7 +134,7 @@ public class OptionsJobsTests
 	{
 		using(Game game = new Game())
 		{
-			ShopJobsTests.NewHero(game);
+			game.NewHero();
 			game.Run("press MapSceneController ShopClick", "wait 1", "press ShopPanel ViewCoinVideo", "press MapSceneController OptionsClick",
 				"wait 1", "press OptionsPanel ResetData", "wait 1");
 			Assert.NotNull(Device.Find("m_oResetPanel"));

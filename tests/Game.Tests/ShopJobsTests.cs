@@ -11,23 +11,10 @@ using Xunit;
 /// </summary>
 public class ShopJobsTests
 {
-	/// <summary>The title screen, the Facebook question and the hero selector: a new hero on the map.</summary>
-	internal static void NewHero(Game game)
-	{
-		game.Run("press MapSceneController BeginGame", "wait 1", "press QuestionFacebook CancelFacebook", "wait 1",
-			"press HeroSelector FinishButton", "wait 3");
-	}
-
 	/// <summary>A new hero who has won stage 1 (past its tutorial), with the save changed by the test, after a restart on the map.</summary>
 	internal static void ToMap(Game game, Action<PlayerData> prepare)
 	{
-		NewHero(game);
-		Game.Player.SetLevelScoreValue(1, 1000);
-		Game.Player.SetLevelComplete(1, 3);
-		Game.Player.SetAttribValue(DEFS.ATTRIBS.TUT_FIRST_SCREEN, 1);
-		prepare(Game.Player);
-		Game.Player.SaveData();
-		game.Start();
+		game.Played(1, prepare);
 		game.Run("press MapSceneController BeginGame", "wait 3");
 	}
 
@@ -50,7 +37,7 @@ public class ShopJobsTests
 	{
 		using(Game game = new Game())
 		{
-			NewHero(game);
+			game.NewHero();
 			game.Run("press MapSceneController ShopClick", "wait 1");
 			Assert.Equal("Shop", Text("m_oTextShop"));
 
@@ -80,7 +67,7 @@ public class ShopJobsTests
 	{
 		using(Game game = new Game())
 		{
-			NewHero(game);
+			game.NewHero();
 			game.Run("press MapSceneController ShopClick", "wait 1", "press ShopPanel " + opener, "wait 1");
 			int iBefore = Game.Attrib(attrib);
 			for(int i = 0; i < 2; i++)
@@ -103,7 +90,7 @@ public class ShopJobsTests
 	{
 		using(Game game = new Game())
 		{
-			NewHero(game);
+			game.NewHero();
 			game.Run("press MapSceneController ShopClick", "wait 1", "press ShopPanel " + button, "wait 1");
 			Assert.Equal(0, Game.Attrib(attrib));
 			Assert.Equal(10, Game.Attrib(DEFS.ATTRIBS.PLAYER_TOTAL_ENERGY));
@@ -117,7 +104,7 @@ public class ShopJobsTests
 	{
 		using(Game game = new Game())
 		{
-			NewHero(game);
+			game.NewHero();
 			foreach(string panel in new[] { "ShopPanel", "OptionsPanel" })
 			{
 				game.Run("press MapSceneController " + panel.Replace("Panel", "Click"), "wait 1");

@@ -15,7 +15,7 @@ public class ShopRulesTests
 	{
 		using(Game game = new Game())
 		{
-			ShopJobsTests.NewHero(game);
+			game.NewHero();
 			GoogleIAB.TestMakePurchasesSucceed = true;
 			try
 			{
@@ -55,7 +55,7 @@ public class ShopRulesTests
 	{
 		using(Game game = new Game())
 		{
-			ShopJobsTests.NewHero(game);
+			game.NewHero();
 			GoogleIAB.TestMakePurchasesSucceed = true;
 			try
 			{
@@ -70,7 +70,7 @@ public class ShopRulesTests
 				game.Run("press MapSceneController OptionsClick", "wait 1", "press OptionsPanel ResetData", "wait 1",
 					"press OptionsPanel AcceptDelete", "wait 2");
 				Assert.Equal(new[] { 0, 0, 0, 10, 10 }, OneTimeProducts());
-				ShopJobsTests.NewHero(game);
+				game.NewHero();
 				game.Run("press MapSceneController OptionsClick", "wait 1", "press OptionsPanel RecoverPurchases", "wait 1");
 				Assert.Equal(new[] { 1, 1, 1, 20, 20 }, OneTimeProducts());
 			}
@@ -135,7 +135,7 @@ public class ShopRulesTests
 	{
 		using(Game game = new Game())
 		{
-			ShopJobsTests.NewHero(game);
+			game.NewHero();
 			PlayerData p = Game.Player;
 			Func<double, int, string> check = (hours, day) =>
 			{

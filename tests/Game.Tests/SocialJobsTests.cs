@@ -16,16 +16,10 @@ public class SocialJobsTests
 	/// <summary>A new hero with the first stages won (three stars), restarted on the title screen.</summary>
 	internal static void Played(Game game, int stages)
 	{
-		game.Run("press MapSceneController BeginGame", "wait 1", "press QuestionFacebook CancelFacebook", "wait 1",
-			"press HeroSelector FinishButton", "wait 3");
-		for(int i = 1; i <= stages; i++)
+		game.Played(stages, p =>
 		{
-			Game.Player.SetLevelComplete(i, 3);
-			Game.Player.SetLevelScoreValue(i, 1000 + i);
-			Game.Player.SetLevelStatsValue(i, 10);
-		}
-		Game.Player.SaveData();
-		game.Start();
+			for(int i = 1; i <= stages; i++) p.SetLevelScoreValue(i, 1000 + i);
+		});
 	}
 
 	/// <summary>An object kept on the Parse stand-in's server, as its cloud code would find it.</summary>
