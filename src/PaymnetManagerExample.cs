@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Buys the coin, diamond and key packs (and the free pass) through the platform's store and
-/// grants what was bought. init() sets up the store (InAppPurchaseManagerGoogle on Android),
+/// grants what was bought. init() creates the store (InAppPurchaseManagerGoogle on Android),
 /// registers the products, loads it and listens to its purchase events. A bought pack adds the
 /// amount its panel shows and calls that panel's ReceivePurchase; a failed one calls its
 /// CancelPurchase.
@@ -28,6 +28,13 @@ public static class PaymnetManagerExample
 	public static void init()
 	{
 		InAppPurchaseManager oStore = InAppPurchaseManager.instance;
+		if(oStore == null)
+		{
+			// This platform's store (Android), made once and kept across scenes.
+			GameObject oStoreObject = new GameObject("InAppPurchaseManager");
+			Object.DontDestroyOnLoad(oStoreObject);
+			oStore = oStoreObject.AddComponent<InAppPurchaseManagerGoogle>();
+		}
 		if(oStore == m_oStore)
 			return;
 

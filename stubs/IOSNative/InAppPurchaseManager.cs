@@ -1,7 +1,7 @@
 // Stand-in for the IOS Native plug-in's InAppPurchaseManager, the base of the game's InAppPurchaseManagerGoogle: the
 // product ids to load, the loaded products, the store's events and the virtual store calls that the platform's store
-// overrides. instance is the store of this platform: the first store created (with new or AddComponent), or else, on
-// first use, a new InAppPurchaseManagerGoogle (the game's Android store) on a hidden object kept across scenes.
+// overrides. instance is the store of this platform: the store the game created (with AddComponent), until it is
+// destroyed.
 // The loaded products are a List<ProductTemplate> of the game's assembly; ProductTemplate is the game's own type (in
 // src), which this project cannot name, so _products is held as an IList and products is handed out as dynamic (it
 // converts to List<ProductTemplate> where the game reads it).
@@ -18,7 +18,6 @@ public class InAppPurchaseManager : EventDispatcher
 	public const string RESTORE_TRANSACTION_FAILED = "restore_transaction_failed";
 	public const string VERIFICATION_RESPONCE = "verification_responce";
 
-	private const string PLATFORM_STORE = "InAppPurchaseManagerGoogle";
 	private static InAppPurchaseManager m_oInstance = null;
 
 	protected bool isStoreLoaded = false;
@@ -35,19 +34,7 @@ public class InAppPurchaseManager : EventDispatcher
 
 	public static InAppPurchaseManager instance
 	{
-		get
-		{
-			if (m_oInstance == null)
-			{
-				Type oStore = FindType(PLATFORM_STORE);
-				if (oStore == null || !typeof(InAppPurchaseManager).IsAssignableFrom(oStore))
-					oStore = typeof(InAppPurchaseManager);
-				GameObject go = new GameObject("InAppPurchaseManager");
-				DontDestroyOnLoad(go);
-				m_oInstance = (InAppPurchaseManager)go.AddComponent(oStore);
-			}
-			return m_oInstance;
-		}
+		get { return m_oInstance; }
 	}
 
 	/// <summary>The products of the last inventory the store loaded (a List&lt;ProductTemplate&gt;).</summary>
