@@ -1062,6 +1062,11 @@ public class MapSceneController : MonoBehaviour
     public void MoveMapToPositionHome()
     {
         int iLastStagePlayed = m_oPlayerData.GetAttribValue(DEFS.ATTRIBS.LAST_STAGE_PLAYED);
+        if (iLastStagePlayed == 0)
+        {
+            EnableMovement();
+            return;
+        }
         GameObject oMapButton = m_pStageButtonsDictionary[iLastStagePlayed];
 
         GameObject l_oMapButtonParent = oMapButton.GetComponent<MapButton>().m_oParent;
