@@ -52,12 +52,20 @@ public class Device
 				return false;
 			case "press":
 				if(parts.Length < 2) throw new ArgumentException("press OBJECT [METHOD]");
-				Press(parts[1], parts.Length > 2 ? parts[2] : null);
+				Vector3? touch = Press(parts[1], parts.Length > 2 ? parts[2] : null);
+				if(touch != null)
+				{
+					Engine.SetMouse(touch.Value, true);
+					Frames(1);
+					Engine.SetMouse(touch.Value, false);
+				}
 				Frames(1);
 				break;
 			case "drag":
-				if(parts.Length < 5) throw new ArgumentException("drag X1 Y1 X2 Y2");
-				Drag(F(parts[1]), F(parts[2]), F(parts[3]), F(parts[4]));
+				if(parts.Length < 5 || parts.Length % 2 == 0) throw new ArgumentException("drag X1 Y1 X2 Y2 [X3 Y3 ...]");
+				Vector3[] points = new Vector3[parts.Length / 2];
+				for(int i = 0; i < points.Length; i++) points[i] = new Vector3(F(parts[1 + 2 * i]), F(parts[2 + 2 * i]), 0);
+				Drag(points);
 				break;
 			case "back":
 				Engine.PressKey(KeyCode.Escape);
@@ -116,9 +124,15 @@ public class Device
 
 	/// <summary>
 	/// A tap on a button: with a method, a button whose tk2dUIItem sends that method to the object;
-	/// without, the object's own tk2dUIItem as the scene wired it.
+	/// without, the object's own tk2dUIItem as the scene wired it, which takes no tap while its
+	/// BoxCollider is off. The panel that the button sits on takes the press through its background
+	/// (Prefabs.Backgrounds). Returns where the finger touches, or null when the button took no tap:
+	/// the command follows the click with a touch there that goes down and, a frame later, up without
+	/// moving, as a finger's tap does, for the gestures (the map's OnTap). The touch lands on the
+	/// object, or in BattleScene beside the board, so that it never picks a jewel nor the target of
+	/// a pending power-up.
 	/// </summary>
-	public void Press(string objectName, string method)
+	public Vector3? Press(string objectName, string method)
 	{
 		GameObject target = Find(objectName);
 		if(target == null) throw new ArgumentException("no active object " + objectName);
@@ -127,6 +141,8 @@ public class Device
 		{
 			item = target.GetComponent<tk2dUIItem>();
 			if(item == null) throw new ArgumentException(objectName + " has no button");
+			BoxCollider collider = target.GetComponent<BoxCollider>();
+			if(collider != null && !collider.enabled) return null;
 		}
 		else
 		{
@@ -140,7 +156,16 @@ public class Device
 			item.sendMessageTarget = target;
 			item.SendMessageOnClickMethodName = method;
 		}
-		item.Click();
+		if(!item.Click()) return null;
+		// The panel under the finger takes the press too, through its background.
+		for(Transform t = method == null ? target.transform.parent : target.transform; t != null; t = t.parent)
+		{
+			foreach(KeyValuePair<Type, string> background in Prefabs.Backgrounds)
+			{
+				if(t.GetComponent(background.Key) != null) t.gameObject.SendMessage(background.Value);
+			}
+		}
+		return Application.loadedLevelName == "BattleScene" ? BattleScene.CellToScreen(-3, 0) : target.transform.position;
 	}
 
 	/// <summary>The keyboard: the text typed into the object's text field (its tk2dUITextInput, or one under it).</summary>
@@ -154,23 +179,26 @@ public class Device
 	}
 
 	/// <summary>
-	/// A touch that goes down at (x1, y1), moves to (x2, y2) over a few frames and lifts. The steps
-	/// are odd in number, so a drag between two neighbouring board cells never stops exactly on their
-	/// shared edge (where both jewels' colliders are as near; the battle then takes the swap back in
-	/// the frame it made it, and the two jewels settle one cell too low, GameController.cs:1591-1619).
+	/// A touch that goes down at the first point, moves through each next one in turn over a few
+	/// frames and lifts at the last. The steps are odd in number, so a drag between two neighbouring
+	/// board cells never stops exactly on their shared edge (where both jewels' colliders are as near;
+	/// the battle then takes the swap back in the frame it made it, and the two jewels settle one cell
+	/// too low, GameController.cs:1591-1619).
 	/// </summary>
-	public void Drag(float x1, float y1, float x2, float y2)
+	public void Drag(params Vector3[] points)
 	{
 		const int STEPS = 5;
-		Engine.SetMouse(new Vector3(x1, y1, 0), true);
+		Engine.SetMouse(points[0], true);
 		Frames(1);
-		for(int i = 1; i <= STEPS; i++)
+		for(int p = 1; p < points.Length; p++)
 		{
-			float t = (float)i / STEPS;
-			Engine.SetMouse(new Vector3(x1 + (x2 - x1) * t, y1 + (y2 - y1) * t, 0), true);
-			Frames(1);
+			for(int i = 1; i <= STEPS; i++)
+			{
+				Engine.SetMouse(Vector3.Lerp(points[p - 1], points[p], (float)i / STEPS), true);
+				Frames(1);
+			}
 		}
-		Engine.SetMouse(new Vector3(x2, y2, 0), false);
+		Engine.SetMouse(points[points.Length - 1], false);
 		Frames(2);
 	}
 

@@ -233,7 +233,11 @@ public static class MapScene
 			if(string.IsNullOrEmpty(o.GetComponent<tk2dSprite>().CurrentSpriteName)) o.GetComponent<tk2dSprite>().SetSprite(o.name);
 			o.SetActive(false);
 		}
-		oMapScene.m_oHeroSelector.GetComponent<HeroSelector>().m_oTextInput.GetComponent<tk2dUITextInput>().Text = "Hero";
+		HeroSelector oSelector = oMapScene.m_oHeroSelector.GetComponent<HeroSelector>();
+		oSelector.m_oTextInput.GetComponent<tk2dUITextInput>().Text = "Hero";
+		// The selector pages five heads at a time: its sixth and seventh slots stay hidden.
+		oSelector.m_oHeadsButtonsSprites[5].SetActive(false);
+		oSelector.m_oHeadsButtonsSprites[6].SetActive(false);
 
 		// Gestures: the map's drag (MapSceneGestures.OnDrag) and the tap that closes panels (MapSceneController.OnTap).
 		GameObject oGestures = new GameObject("MapSceneGestures");

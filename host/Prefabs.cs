@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +9,18 @@ using UnityEngine;
 /// </summary>
 public static class Prefabs
 {
+	/// <summary>
+	/// The panels whose background takes the presses of the buttons on it (tk2d's press from children)
+	/// and sends this method, which tells the map that the tap landed on the panel, so that the map's
+	/// OnTap does not close it.
+	/// </summary>
+	public static readonly Dictionary<Type, string> Backgrounds = new Dictionary<Type, string>
+	{
+		{ typeof(ArmoryPanel), "TapOnArea" }, { typeof(PlayerPanel), "TapOnArea" }, { typeof(OptionsPanel), "ClickOnPanel" },
+		{ typeof(RefillEnergyPanel), "ClickOnLayer" }, { typeof(PowerUpsPanel), "NoClose" }, { typeof(ShopPanel), "NoClose" },
+		{ typeof(CoinsPanel), "NoClose" }, { typeof(DiamondsPanel), "NoClose" }, { typeof(KeysPanel), "NoClose" },
+	};
+
 	public static void RegisterAll()
 	{
 		Register("Prefabs/ArmoryPanel", typeof(ArmoryPanel));

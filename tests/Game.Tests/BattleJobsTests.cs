@@ -115,6 +115,21 @@ public class BattleJobsTests
 		}
 	}
 
+	/// <summary>A finger that goes back onto the first cell before lifting takes the swap back.</summary>
+	[Fact]
+	public void DragThatComesBackUndoesTheSwap()
+	{
+		using(Game game = new Game())
+		{
+			ToBattle(game, 13);
+			Board(game, "RR.R");
+			game.Run("drag 54 0 36 0 54 0", "wait 2");
+			Assert.Equal(0, DataCache.getGameController().getGameScore());
+			Assert.Equal(Jewel.JColorType.ATTACK_RED, At(3, 0));
+			Assert.Equal(Jewel.JColorType.MANA_POTION, At(2, 0));
+		}
+	}
+
 	[Fact]
 	public void RedAndPurpleLinesAttackTheEnemy()
 	{

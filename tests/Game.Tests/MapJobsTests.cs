@@ -63,9 +63,9 @@ public class MapJobsTests
 		using(Game game = new Game())
 		{
 			game.Run("press MapSceneController BeginGame", "wait 1", "press QuestionFacebook CancelFacebook", "wait 1",
-				"press HeroSelector HeadRight", "press HeroSelector Head3Selected", "type m_oTextInput Ana",
-				"press HeroSelector FinishButton", "wait 3");
-			// Page 2 (heads 5 to 9), third head.
+				"press HeroSelector HeadRight", "press HeroSelector Head3Selected", "press HeroSelector Head7Selected",
+				"type m_oTextInput Ana", "press HeroSelector FinishButton", "wait 3");
+			// Page 2 (heads 5 to 9), third head; the page has no seventh.
 			Assert.Equal(7, Game.Attrib(DEFS.ATTRIBS.HEAD_SELECTED));
 			game.Start();
 			Assert.Equal("Ana ", Game.Player.GetName());
@@ -100,6 +100,11 @@ public class MapJobsTests
 			game.Run("drag 0 0 -100 -100");
 			Assert.Equal(start.x - 35f, map.position.x, 1);
 			Assert.Equal(start.y - 35f, map.position.y, 1);
+			game.Run("press MapSceneController ShopClick", "wait 1", "drag 100 -200 100 -200", "wait 1");
+			Assert.Null(Device.Find("ShopPanel"));
+			// The options switch the stage buttons off.
+			game.Run("press MapSceneController OptionsClick", "wait 1", "press Stage6", "wait 1.5", "back", "wait 1");
+			Assert.Null(Device.Find("StageMapPanel"));
 			game.Run("press Stage6", "wait 1.5");
 			Assert.NotNull(Device.Find("StageMapPanel"));
 			game.Run("drag 100 -200 100 -200", "wait 1");
@@ -294,10 +299,13 @@ public class MapJobsTests
 			game.Run("press Stage6", "wait 1.5", "back", "wait 1");
 			Assert.Null(Device.Find("StageMapPanel"));
 			Assert.Equal(NoodleBackHandler.State.MAP_BASE, NoodleBackHandler.GetState);
-			// The device's press is no FingerGestures tap, so the first back takes the place of the opening touch.
-			game.Run("press TopLeftHud", "wait 1", "back", "back", "wait 1");
+			game.Run("press TopLeftHud", "wait 1", "back", "wait 1");
 			Assert.Null(Device.Find("PlayerPanel"));
 			Assert.Equal(NoodleBackHandler.State.MAP_BASE, NoodleBackHandler.GetState);
+			game.Run("press TopLeftHud", "wait 1", "press ButtonInfo", "wait 1");
+			Assert.NotNull(Device.Find("OptionsPanel"));
+			game.Run("back", "wait 1");
+			Assert.Null(Device.Find("OptionsPanel"));
 		}
 	}
 

@@ -220,10 +220,10 @@ public class SocialRulesTests
 			Assert.NotNull(Device.Find("GiftItem"));
 			game.Run("press MapSceneController CoinsClick", "wait 1", "press CoinsPanel GetCoinsFromFriends", "wait 1",
 				"press QuestionFacebook CancelFacebook", "wait 1");
-			Assert.NotNull(Device.Find("CoinsPanel"));
 			Assert.Equal(0, SocialJobsTests.Achievement(DEFS.ACHIEVEMENTS_LIST_DATA.A_COINS_REQUESTS));
 			Assert.Equal(0, Game.Attrib(DEFS.ATTRIBS.PARSE_IS_LINKED_WITH_FACEBOOK));
-			game.Run("press CoinsPanel GetCoinsFromFriends", "wait 1");
+			// The tap on the question lands outside the panel, which then closes as after a request.
+			game.Run("press MapSceneController CoinsClick", "wait 1", "press CoinsPanel GetCoinsFromFriends", "wait 1");
 			Assert.NotNull(Device.Find("QuestionFacebook"));
 			game.Run("press QuestionFacebook CancelFacebook", "wait 1", "press GiftItem UseIt", "wait 1");
 			Assert.NotNull(Device.Find("QuestionFacebook"));
