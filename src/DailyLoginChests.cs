@@ -383,6 +383,7 @@ public class DailyLoginChests : MonoBehaviour
 
 		DataCache.getMapSceneController().EnableButtons();
 		DataCache.getMapSceneController().EnableMovement();		
+		DataCache.getPlayerData().SaveData();
 
 		NoodleBackHandler.setState(NoodleBackHandler.State.MAP_BASE);
 	}

@@ -134,7 +134,7 @@ public static class DailyQuestManager
 
 	// Set daily quest to current complete one
 	public static void SetDailyQuestSelected(int _iType)
-	{	m_eDailyQuestSelected = (DEFS.TYPE_OF_DAILY_QUEST)_iType;		}
+	{	m_eDailyQuestSelected = (DEFS.TYPE_OF_DAILY_QUEST)_iType;	DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DAILY_QUEST_TYPE, _iType);	}
 
 	// Set TOTAL Value 1
 	public static void SetValue1(int _iValue)

@@ -515,6 +515,16 @@ public class MapSceneController : MonoBehaviour
             CheckDailyGift();
             GetDailyQuest();
 
+            // The title screen hid the daily quest buttons; they come back on the condition by
+            // which Start keeps them.
+            if (m_oPlayerData.GetLevelScoreValue(6) > 0 && DailyQuestManager.GetDailyQuestActive() != 0 && DailyQuestManager.GetValue1() != 0)
+            {
+                for (int iCounter = 0; iCounter < m_oDailyQuestButtonsArray.Length; iCounter++)
+                {
+                    m_oDailyQuestButtonsArray[iCounter].SetActive(true);
+                }
+            }
+
             if (m_oPlayerData.GetAttribValue(DEFS.ATTRIBS.PARSE_IS_LINKED_WITH_FACEBOOK) > 0)
             {
                 m_oFacebookButton.SetActive(false);
@@ -2467,6 +2477,11 @@ public class MapSceneController : MonoBehaviour
             {
                 RemoveFailLoading();
                 DataCache.getPlayerData().SaveData();
+
+                if (FB.IsLoggedIn)
+                {
+                    m_oFacebookButton.SetActive(false);
+                }
 
                 EnableButtons();
                 EnableMovement();

@@ -76,18 +76,18 @@ public static class NoodleBackHandler
 	}
 
 	/// <summary>
-	/// Switches at once. A delayed switch still waiting is dropped, so it cannot undo this one.
+	/// Switches at once. A delayed switch still waiting comes all the same when its delay ends.
 	/// </summary>
 	public static void setState(State _eState)
 	{
 		CreatePoller();
-		m_bDelayedPending = false;
 		m_eState = _eState;
 	}
 
 	/// <summary>
-	/// The current state stays until the delay ends. A later call to any of the setters replaces
-	/// the pending switch.
+	/// The current state stays until the delay ends, and the new one is set then, whatever setState
+	/// did in between: a screen that opens another and then closes itself leaves the new screen's
+	/// state. A later call to setStateAfterDelay replaces the pending switch.
 	/// </summary>
 	public static void setStateAfterDelay(State _eState, float _fDelay)
 	{

@@ -36,4 +36,26 @@ public class DailyChestJobsTests
 			Assert.Null(Device.Find("DailyGift"));
 		}
 	}
+
+	/// <summary>Past the 48 hours the streak starts again on a key day, whose popup closes by itself and saves.</summary>
+	[Fact]
+	public void KeyDayChestIsKept()
+	{
+		using(Game game = new Game())
+		{
+			ShopJobsTests.ToMap(game, p =>
+			{
+				p.SetLevelScoreValue(5, 100);
+				p.SetDailyGiftLastDateChecked(DateTime.Now.AddHours(-50));
+			});
+			int iKeys = Game.Attrib(DEFS.ATTRIBS.PLAYER_KEYS);
+			game.Run("press DailyGift GetChest", "wait 4");
+			Assert.Null(Device.Find("DailyGift"));
+
+			game.Start();
+			Assert.Equal(iKeys + 1, Game.Attrib(DEFS.ATTRIBS.PLAYER_KEYS));
+			game.Run("press MapSceneController BeginGame", "wait 3");
+			Assert.Null(Device.Find("DailyGift"));
+		}
+	}
 }

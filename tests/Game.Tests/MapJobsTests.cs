@@ -306,6 +306,29 @@ public class MapJobsTests
 			Assert.NotNull(Device.Find("OptionsPanel"));
 			game.Run("back", "wait 1");
 			Assert.Null(Device.Find("OptionsPanel"));
+			// Panels opened from another one, which closes as they open.
+			foreach(string opener in new[] { "ShopPanel OpenCoins", "ShopPanel OpenDiamonds", "ShopPanel OpenKeys", "PlayerPanel DisplayPowerUps" })
+			{
+				string panel = opener.EndsWith("PowerUps") ? "PowerUpsPanel" : opener.Substring(14) + "Panel";
+				game.Run(opener.StartsWith("Shop") ? "press MapSceneController ShopClick" : "press TopLeftHud", "wait 1", "press " + opener, "wait 1");
+				Assert.NotNull(Device.Find(panel));
+				game.Run("back", "wait 1");
+				Assert.Null(Device.Find(panel));
+			}
+		}
+	}
+
+	/// <summary>Before any stage is won there is no last stage to centre the map on.</summary>
+	[Fact]
+	public void B1_NewHeroOpensTheCharacterScreen()
+	{
+		using(Game game = new Game())
+		{
+			game.NewHero();
+			game.Run("press TopLeftHud", "wait 1");
+			Assert.NotNull(Device.Find("PlayerPanel"));
+			game.Run("back", "wait 1");
+			Assert.Null(Device.Find("PlayerPanel"));
 		}
 	}
 

@@ -91,6 +91,7 @@ public class SocialJobsTests
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, ParseUser.CurrentUser.Username);
 			Assert.True(DataCache.getMapSceneController().m_bCanDoSomething);
 			Assert.Null(Device.Find("Loading"));
+			Assert.Null(Device.Find("FacebookButton"));
 			Game.Player.SetAttribValue(DEFS.ATTRIBS.PLAYER_LEVEL, 9);
 			Game.Player.SaveData();
 			// The next start logs in again and saves the player to the cloud with the Facebook id.
@@ -219,6 +220,10 @@ public class SocialJobsTests
 			string panel = game.Run("press MessageDisplay TapOnMessage", "wait 1", "show DailyQuestPanel");
 			Assert.Contains("text=\"Destroy 3 in battle\"", panel);
 			game.Run("press DailyQuestPanel AcceptMission", "wait 1");
+			// The accepted quest's buttons are on the map after a restart.
+			game.Start();
+			game.Run("press MapSceneController BeginGame", "wait 2");
+			Assert.NotNull(Device.Find("DailyQuestButton1"));
 			// A line of three in battle, then back to the map.
 			UnityEngine.Random.seed = 13;
 			game.Run("press Stage13", "wait 1", "press StageMapPanel StartStage", "wait 1", "press InitMessage StartGame");
@@ -232,7 +237,9 @@ public class SocialJobsTests
 			Assert.Equal(5, Game.Attrib(DEFS.ATTRIBS.PLAYER_DIAMONDS));
 			// Claimed for good: a restart offers it neither again nor as new.
 			game.Start();
-			game.Run("press MapSceneController BeginGame", "wait 2", "press MapSceneController OpenDailyQuest", "wait 1");
+			game.Run("press MapSceneController BeginGame", "wait 2");
+			Assert.Null(Device.Find("DailyQuestButton1"));
+			game.Run("press MapSceneController OpenDailyQuest", "wait 1");
 			Assert.NotNull(Device.Find("m_oNoMoreQuests"));
 			Assert.Null(Device.Find("MessageItem"));
 			Assert.Equal(5, Game.Attrib(DEFS.ATTRIBS.PLAYER_DIAMONDS));
