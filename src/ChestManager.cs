@@ -105,8 +105,8 @@ public static class ChestManager  {
 				ChestPrice _cPriceItem = GetUniquePieceOfEquipment(_iStageNumber,_iSize);
 				if(_cPriceItem == null)
 				{
-					// GetTemporalMod rolls and applies its own amount; the number computed below
-					// is only what is reported, so the shown value can differ from what was
+					// GetTemporalMod rolls and applies its own amount; the amount it applied is
+					// read back below, so the reported value matches what was
 					// actually added.
 					DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest);
 					_iNumberAdd = 0;
@@ -126,6 +126,7 @@ public static class ChestManager  {
 					{
 						_iNumberAdd=(_iNumberAdd*2);
 					}
+					_iNumberAdd=m_iLastTemporalModAmount;
 					// Reported as non-equipment with a zero item number, so callers must check the
 					// flag rather than the type to tell a boost from an item.
 					return new ChestPrice((ChestManager.PRICES_TYPE)_iType,0,_iNumberAdd,(int)_cAttrib,(false));
@@ -160,6 +161,7 @@ public static class ChestManager  {
 						_iNumberAdd=Random.Range(5,7);
 					}
 					
+					_iNumberAdd=m_iLastTemporalModAmount;
 					return new ChestPrice((ChestManager.PRICES_TYPE)_iType,0,_iNumberAdd,(int)_cAttrib,(false));
 				}
 				else
@@ -172,8 +174,8 @@ public static class ChestManager  {
 		}
 		else if(_iType==(int)PRICES_TYPE.PRICE_MOD_TEMP)
 		{
-			// The attribute is applied inside GetTemporalMod with its own roll; _iNumberAdd here
-			// is a separate roll used only for the returned value.
+			// The attribute is applied inside GetTemporalMod with its own roll; _iNumberAdd is
+			// then set to the amount that call applied, so the returned value matches it.
 			DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest);
 			_iNumberAdd = 0;
 			if(_iSize==0)
@@ -194,6 +196,7 @@ public static class ChestManager  {
 			{
 				_iNumberAdd=(_iNumberAdd*2);
 			}
+			_iNumberAdd=m_iLastTemporalModAmount;
 			return new ChestPrice((ChestManager.PRICES_TYPE)_iType,0,_iNumberAdd,(int)_cAttrib,(false));
 		}
 		else if(_iType==(int)PRICES_TYPE.PRICE_MONEY)
@@ -444,10 +447,11 @@ public static class ChestManager  {
 		
 		return 0;
 	}
+	static int m_iLastTemporalModAmount = 0;
 	/// <summary>
 	/// Adds the rolled amount to both the TEMP_ counter and the matching permanent level, and
-	/// returns which TEMP_ attribute was used. The amount is not returned, so callers cannot read
-	/// what was added.
+	/// returns which TEMP_ attribute was used. The amount is not returned; it is kept in
+	/// m_iLastTemporalModAmount for callers to read.
 	/// </summary>
 	static DEFS.ATTRIBS GetTemporalMod(int _iSize,bool _bGoldChest)
 	{
@@ -469,6 +473,7 @@ public static class ChestManager  {
 		{
 			_iNumberAdd=(_iNumberAdd*2);
 		}
+		m_iLastTemporalModAmount=_iNumberAdd;
 		switch(DataCache.getRandomClass().GetRandom0_4())
 		{
 			case 0:

@@ -363,8 +363,8 @@ public class BattleRulesTests
 					else
 					{
 						// A boost until the end of the next battle (also when the gear in the chest's range is all
-						// owned); its amount is rolled apart from the one shown.
-						Assert.True(added((DEFS.ATTRIBS)price.GetAttrib()) > 0);
+						// owned), of the amount shown.
+						Assert.Equal(price.GetQuantity(), added((DEFS.ATTRIBS)price.GetAttrib()));
 					}
 					break;
 				}
