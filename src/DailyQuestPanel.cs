@@ -109,6 +109,8 @@ public class DailyQuestPanel : MonoBehaviour {
 	{
 		if (m_bCanDoSomething)
 		{
+			m_bCanDoSomething = false;
+			
 			// The quest state is closed before the reward is paid. Selected quest 0 and started
 			// false stop DisplayPanel from offering this quest again; it then shows the
 			// no-more-quests view.

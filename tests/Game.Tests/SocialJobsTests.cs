@@ -233,7 +233,8 @@ public class SocialJobsTests
 			game.Run("drag 54 0 36 0", "wait 2", "back", "wait 1", "press PausePanel QuestionExit", "press QuestionQuest AcceptExit", "wait 3");
 			Assert.Contains("m_oQuestCompletedTextDescription (0, 40) text=\"Destroy 3 in battle\"",
 				game.Run("press DailyQuestButton1", "wait 1", "show DailyQuestPanel"));
-			game.Run("press DailyQuestPanel GetGift", "wait 1");
+			// A second tap while the panel slides away pays nothing more.
+			game.Run("press DailyQuestPanel GetGift", "press DailyQuestPanel GetGift", "wait 1");
 			Assert.Equal(5, Game.Attrib(DEFS.ATTRIBS.PLAYER_DIAMONDS));
 			// Claimed for good: a restart offers it neither again nor as new.
 			game.Start();
