@@ -98,9 +98,9 @@ public class EnemyController : MonoBehaviour
 			m_iMonsterHitPoints = (int)(EnemiesDefinitions.getHitPoints(m_iEnemyType) * (1f - m_oPlayerData.GetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_LIFE) / 100f) );
 			m_iMonsterMaxHitPoints = m_iMonsterHitPoints;
 			m_iMonsterAttackPower = (int)(EnemiesDefinitions.getAttackPower(m_iEnemyType) * (1f - m_oPlayerData.GetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_POWER) / 100f) );
-			// The attack interval is cut to whole seconds, so 2.9 becomes 2; a value of 0 lets the
+			// The attack interval keeps fractions of a second, so 2.9 stays 2.9; a value of 0 lets the
 			// enemy attack every frame.
-			m_fMonsterAttackTime = (int)(EnemiesDefinitions.getAttackTime(m_iEnemyType) * (1f - m_oPlayerData.GetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_VELOCITY) / 100f)); 
+			m_fMonsterAttackTime = (EnemiesDefinitions.getAttackTime(m_iEnemyType) * (1f - m_oPlayerData.GetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_VELOCITY) / 100f)); 
 			m_iDefenseValue = (int)(EnemiesDefinitions.getDefenseValue(m_iEnemyType) * (1f - m_oPlayerData.GetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_DEFENSE) / 100f) ); 
 			
 			m_iFirePercent = EnemiesDefinitions.getFireDefense(m_iEnemyType);
@@ -305,12 +305,14 @@ public class EnemyController : MonoBehaviour
 	public void EnableSlowAttackTime(int _iLevel)
 	{
 		// Each level lasts 5 seconds, e.g. level 2 slows for 10 s. The original clip speed is
-		// stored to be restored when the slow ends; casting again during a slow stores the already
-		// reduced speed.
+		// stored to be restored when the slow ends; casting again during a slow keeps the first
+		// stored speed.
+		bool l_bAlreadySlow = m_fSlowTime > 0;
 		m_fSlowTime = (5 * _iLevel);
 		Helpers.FadeInActive(m_oSlowDownAnim);
 		
-		m_fFPS = gameObject.GetComponent<tk2dSpriteAnimator>().ClipFps;
+		if (!l_bAlreadySlow)
+			m_fFPS = gameObject.GetComponent<tk2dSpriteAnimator>().ClipFps;
 		gameObject.GetComponent<tk2dSpriteAnimator>().ClipFps = m_fFPS * 0.25f;
 		
 		

@@ -130,8 +130,20 @@ public class BattleRulesTests
 			Assert.Equal(74 - 2, enemy.getEnemyLife());
 			// A blue line raises the shield: the monster's blow of 3 is cut by a quarter and by a quarter of the defence.
 			Board(game, "BB.B");
-			game.Run(Drag(3, 0, 2, 0), "wait 3");
+			game.Run(Drag(3, 0, 2, 0), "wait 4");
 			Assert.Equal(20 - 1, hero.getPlayerLife());
+		}
+	}
+
+	[Fact]
+	public void AQuickMonsterKeepsTheFractionOfASecondOfItsAttackTime()
+	{
+		using(Game game = new Game())
+		{
+			// A monster 85% quicker than stage 13's attacks in less than a second, but not every frame.
+			ToBattle(game, 13, player => player.SetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_VELOCITY, 85));
+			game.Run("wait 1");
+			Assert.Equal(17, DataCache.getPlayerController().getPlayerLife());
 		}
 	}
 
