@@ -111,12 +111,24 @@ public class EnemyStats : MonoBehaviour
             case DEFS.LEVELS_TYPES.MONSTER_BATTLE_MOVEMENTS:   
             case DEFS.LEVELS_TYPES.MONSTER_BATTLE_SCORE: 
             case DEFS.LEVELS_TYPES.MONSTER_BATTLE_TIME:   
-                // The monster branch turns on only the jewel item and sprite; every other widget
-                // keeps whatever active state it already had. If the same panel was last filled
-                // for an item level, the name, defeat count, move label and elemental icons stay
-                // hidden.
+                // The monster branch hides the jewel item and turns on the sprite and every
+                // monster widget, so the panel looks the same whatever level type it showed before.
                 m_oJewelItem.SetActive(false);  
                 m_oEnemySprite.SetActive(true); 
+                m_oEnemyMovements.SetActive(true);
+                m_oEnemyName.SetActive(true);
+                m_oDefeatedTimes.SetActive(true);
+                m_oHitPoints.SetActive(true);
+                m_oPowerPoints.SetActive(true);
+                m_oSpeedPoints.SetActive(true);
+                m_oFirePercent.SetActive(true);
+                m_oWaterPercent.SetActive(true);
+                m_oEarthPercent.SetActive(true);
+                m_oAirPercent.SetActive(true);
+                m_oFireIcon.SetActive(true);
+                m_oWaterIcon.SetActive(true);
+                m_oEarthIcon.SetActive(true);
+                m_oAirIcon.SetActive(true);
                 // The animation clip is resolved from the monster definition cast to int, the same
                 // key the stat lookups below use.
                 m_oEnemySprite.GetComponent<tk2dSpriteAnimator>().Play(EnemiesDefinitions.getNameAnim((int)LevelsDefinitions.getLevelMonster(_iLevel))); 
