@@ -1239,6 +1239,9 @@ public class GameController : MonoBehaviour
         //RESET THE JEWELS
         do
         {
+            // The rebuilt board holds none of the earlier pieces, so only collected ones stay counted.
+            m_iFetchQuestLaunched = m_iFetchQuestAmount;
+            m_iNumTotemLaunched = m_iNumTotemDestroyed;
             ResetJewels(true);
             createMapBlockItems();
             
@@ -1768,6 +1771,15 @@ public class GameController : MonoBehaviour
 		if(!m_oTip[i])
 		{
 			GameObject oJewelObject = m_hintJewels[UnityEngine.Random.Range(0, m_hintJewels.Count)];
+			bool bAnyFreeHint = false;
+			foreach (GameObject oCandidate in m_hintJewels)
+			{
+				if (oCandidate.tag != "Rock" && oCandidate.tag != "Choco" && !oCandidate.GetComponent<Jewel>().m_bHint)
+				{
+					bAnyFreeHint = true;
+				}
+			}
+			if (!bAnyFreeHint) return;
 			do
 			{
 				oJewelObject = m_hintJewels[UnityEngine.Random.Range(0, m_hintJewels.Count)];
@@ -3648,6 +3660,7 @@ public class GameController : MonoBehaviour
 		int iEEarthCount = 0;
 		int iEFireCount = 0;
 		int iEWaterCount = 0;
+		bool[,] aCollectedAround = new bool[m_iBoardSize,m_iBoardSize];
 		
 		for (int y = 0; y < m_iBoardSize; ++y)
         {
@@ -3677,8 +3690,9 @@ public class GameController : MonoBehaviour
 								break;
 						}
 						
-						bool bCheckExistance = IsJewelAt(iXLocal, iYLocal);
+						bool bCheckExistance = IsJewelAt(iXLocal, iYLocal) && !aCollectedAround[iXLocal, iYLocal];
 						Jewel.JColorType eAuxColorJewel = GetColorWithJewelMapPosition(iXLocal, iYLocal);
+						if (bCheckExistance) aCollectedAround[iXLocal, iYLocal] = true;
 
 	                    if (bCheckExistance == true && (eAuxColorJewel == Jewel.JColorType.COIN1 || eAuxColorJewel == Jewel.JColorType.COIN2 || eAuxColorJewel == Jewel.JColorType.COIN3))
 	                    {
@@ -4262,7 +4276,7 @@ public class GameController : MonoBehaviour
 				break;
 				
 			case DEFS.LEVELS_TYPES.TOTEM_DESTROYER_MOVEMENTS:
-				if( m_iNumTotemDestroyed >= m_iNumTotemToDestroy && m_iMaxMovements - m_iTotalMovements > 0){
+				if( m_iNumTotemDestroyed >= m_iNumTotemToDestroy && m_iMaxMovements - m_iTotalMovements >= 0){
 					m_bGameFinished = true;
 					bEndIsVictory = true;
 				}

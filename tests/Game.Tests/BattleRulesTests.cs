@@ -132,6 +132,10 @@ public class BattleRulesTests
 			Board(game, "BB.B");
 			game.Run(Drag(3, 0, 2, 0), "wait 4");
 			Assert.Equal(20 - 1, hero.getPlayerLife());
+			// A coin beside two lines, one in its row and one below it, is picked up once.
+			Board(game, ".CRBB", "RRB");
+			game.Run(Drag(2, 1, 2, 0), "wait 2");
+			Assert.Equal(102, Game.Attrib(DEFS.ATTRIBS.PLAYER_COINS));
 		}
 	}
 
@@ -144,6 +148,18 @@ public class BattleRulesTests
 			ToBattle(game, 13, player => player.SetModValue(DEFS.MODIFICABLE_TYPES.MOD_ENEMY_VELOCITY, 85));
 			game.Run("wait 1");
 			Assert.Equal(17, DataCache.getPlayerController().getPlayerLife());
+		}
+	}
+
+	[Fact]
+	public void HintsStopWhenEveryJewelOfTheMovesIsShown()
+	{
+		using(Game game = new Game())
+		{
+			ToBattle(game, 13);
+			// One move on the board, two jewels to show, and a hint of level 3.
+			Board(game, "RR.R");
+			Assert.True(System.Threading.Tasks.Task.Run(() => Battle.PUHint(3)).Wait(10000));
 		}
 	}
 
@@ -310,6 +326,31 @@ public class BattleRulesTests
 			for(int y = 1; y <= 3; y++) Battle.GetJewelWithPosition(1, y).HurtTotem(1);
 			game.Run(Drag(3, 0, 2, 0), "wait 3");
 			Assert.Equal(3, Battle.GetTotemsDestroyed());
+			Assert.True(Won());
+		}
+	}
+
+	[Fact]
+	public void TheLastMoveThatFellsTheLastTotemWins()
+	{
+		using(Game game = new Game())
+		{
+			// Stage 8 counts moves; all but the last are played on totems ten times as hard.
+			ToBattle(game, 8, player => {
+				player.SetModValue(DEFS.MODIFICABLE_TYPES.MOD_WEAKER_TOTEM, -1000);
+				player.SetAttribValue(DEFS.ATTRIBS.PLAYER_HEALTH_QUANTITY, 1000);
+			});
+			int moves = LevelsDefinitions.getLevelMovements(8);
+			for(int i = 0; i < 60 && Battle.GetGameMovements() < moves - 1; i++)
+			{
+				Settle(game);
+				game.Run(AnyMove(), "wait 1");
+			}
+			Game.Player.SetModValue(DEFS.MODIFICABLE_TYPES.MOD_WEAKER_TOTEM, 0);
+			Board(game, ".T", ".T", ".T", "RV.R");
+			for(int y = 1; y <= 3; y++) Battle.GetJewelWithPosition(1, y).HurtTotem(1);
+			game.Run(Drag(3, 0, 2, 0), "wait 3");
+			Assert.Equal(moves, Battle.GetGameMovements());
 			Assert.True(Won());
 		}
 	}
