@@ -1072,9 +1072,8 @@ public static class Helpers
 
             string text_skill_stat_mod = "return new int[2]{";
 
-            // Skills are read for the WEAPONS type and index x, whatever class name the line
-            // prints.
-            switch (WeaponsDefinitions.GetWeaponSkill(x, WeaponsDefinitions.WEAPONS_TYPES.WEAPONS, 0))
+            // Skills are read for eType and index x, matching the class name the line prints.
+            switch (WeaponsDefinitions.GetWeaponSkill(x, eType, 0))
             {
                 case DEFS.MODIFICABLE_TYPES.MOD_ATTACK:
                 case DEFS.MODIFICABLE_TYPES.MOD_MAGIC:
@@ -1092,7 +1091,7 @@ public static class Helpers
 
             text_skill_stat_mod += ",";
 
-            switch (WeaponsDefinitions.GetWeaponSkill(x, WeaponsDefinitions.WEAPONS_TYPES.WEAPONS, 1))
+            switch (WeaponsDefinitions.GetWeaponSkill(x, eType, 1))
             {
                 case DEFS.MODIFICABLE_TYPES.MOD_FIRE:
                 case DEFS.MODIFICABLE_TYPES.MOD_EARTH:
