@@ -106,16 +106,18 @@ public class LoseMessage : MonoBehaviour
 				break;
 			}
 		}
-		// First pass picks which rule row is shown. Only plain MONSTER_BATTLE shows rule 1; every
-		// other type, including the MONSTER_BATTLE_* variants, gets rule 2 with the failed mark
-		// on.
+		// First pass picks which rule row is shown. Plain MONSTER_BATTLE shows only rule 1; every
+		// other type, including the MONSTER_BATTLE_* variants, gets rule 1 and also rule 2 with
+		// the failed mark on.
 		DEFS.LEVELS_TYPES levelType = LevelsDefinitions.getLevelType(this.m_iLevelSelected);
 		if (levelType != DEFS.LEVELS_TYPES.MONSTER_BATTLE) 
 		{
+			this.m_oRule1.SetActive(true);
 			this.m_oRule2.SetActive(true);
 			this.m_oRule2FailedSymbol.SetActive(true);
 			if (!DataCache.SLOW_DEVICE)
 			{
+				Helpers.FadeInRecursive(this.m_oRule1);
 				Helpers.FadeInRecursive(this.m_oRule2);
 			}
 		}
