@@ -136,7 +136,7 @@ public class PausePanel : MonoBehaviour {
 
         // If the background was hidden by a shop transition, it is only shown again. Otherwise the
         // whole panel is moved to the origin and the black cover tint is faded in.
-        if (!m_pBackgroundPanel.activeSelf) {
+        if (!m_pBackgroundPanel.activeSelf && m_oBlackCover.activeSelf) {
 
             m_pBackgroundPanel.SetActive(true);
             // The fade-in is skipped on slow devices, and the panel simply appears.
@@ -146,6 +146,7 @@ public class PausePanel : MonoBehaviour {
         else {
             gameObject.transform.localPosition = new Vector3(0, 0, 0);
             gameObject.SetActive(true);
+            m_oBlackCover.SetActive(true);
 
             Go.defaultEaseType = GoEaseType.Linear;
             GoTween tween = new GoTween(m_oBlackCover.GetComponent<tk2dSprite>(), 0.3f, new GoTweenConfig().colorProp("color", new Color(0, 0, 0, 0.4f)));

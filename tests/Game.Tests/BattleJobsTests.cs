@@ -345,6 +345,9 @@ public class BattleJobsTests
 			game.Run("press PausePanel ResumePause", "wait 6");
 			Assert.False(DataCache.getGameController().GetGamePaused());
 			Assert.Equal(17, hero.getPlayerLife());
+			// Paused again, the battle is behind the black cover once more.
+			game.Run("back", "wait 1");
+			Assert.NotNull(Device.Find("m_oBlackCover"));
 		}
 	}
 
