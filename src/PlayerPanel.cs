@@ -159,6 +159,8 @@ public class PlayerPanel : MonoBehaviour {
 		NoodleBackHandler.setState( NoodleBackHandler.State.MAP_PLAYER_PANEL );
 		// Negative z places the panel in front of the map.
 		this.transform.localPosition = new Vector3(0,-10,-3);
+		m_oPlayerData = DataCache.getPlayerData();
+		UpdateLabelsValues();
 		m_bCanDoSomething = true;
 		
 		m_bDataModified = false;
