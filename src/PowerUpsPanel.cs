@@ -441,6 +441,7 @@ public class PowerUpsPanel : MonoBehaviour
         }
         else
         {
+            m_iSelected = 0;
             switch (DataCache.m_eLanguageSelected)
             {
                 case SystemLanguage.Spanish:
@@ -475,6 +476,7 @@ public class PowerUpsPanel : MonoBehaviour
         }
         else
         {
+            m_iSelected = 0;
             switch (DataCache.m_eLanguageSelected)
             {
                 case SystemLanguage.Spanish:
@@ -504,6 +506,7 @@ public class PowerUpsPanel : MonoBehaviour
         }
         else
         {
+            m_iSelected = 0;
 
             switch (DataCache.m_eLanguageSelected)
             {
@@ -584,7 +587,7 @@ public class PowerUpsPanel : MonoBehaviour
         if (iPlayerLevel >= iLvlUnlocked)
         {
 
-            // m_iSelected is 0 until a slot handler runs. With 0, no case matches, yet the flag
+            // m_iSelected is 0 until an unlocked slot is chosen. With 0, no case matches, yet the flag
             // below is still set. Start runs Player1 first so that a slot is already chosen.
             switch (m_iSelected)
             {

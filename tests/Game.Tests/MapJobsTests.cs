@@ -415,6 +415,9 @@ public class MapJobsTests
 			game.Run("press TopLeftHud", "wait 1", "press PlayerPanel DisplayPowerUps", "wait 1",
 				"press PowerUpsPanel Player2", "press PowerUpsPanel ActionEnemy1");
 			Assert.Equal("PowerUpDirectDamage", Sprite("m_oPlayerSymbol2"));
+			// Slot 3 opens at level 15: a power-up picked while it is chosen goes to no slot.
+			game.Run("press PowerUpsPanel Player3", "press PowerUpsPanel ActionPlayer1");
+			Assert.Equal("PowerUpDirectDamage", Sprite("m_oPlayerSymbol2"));
 			game.Run("press PowerUpsPanel exitPowerUpsPanel", "wait 1");
 			game.Start();
 			Assert.Equal((int)PowerUpsDefinitions.POWERUPS_DATA.PU_DIRECT_DAMAGE,
