@@ -33,6 +33,7 @@ public class ScoreTextController : MonoBehaviour {
         StartCoroutine("UpdateCoroutine");
         m_bIsActive = true;
         m_fCurrentTimer = 0;
+        m_bAutoDie = false;
     }
 
     public void LaunchAsDamage(int _iQuantity) {
@@ -198,6 +199,7 @@ public class ScoreTextController : MonoBehaviour {
     public void FinishText() {
         StopCoroutine("UpdateCoroutine");
         m_bIsActive = false;
+        m_bAutoDie = false;
         gameObject.SetActive(false);
     }
 
@@ -212,13 +214,12 @@ public class ScoreTextController : MonoBehaviour {
     private IEnumerator UpdateCoroutine() {
         while(true) {
 
-            // m_bAutoDie is set only by Initialize and never cleared, so after one Initialize
-            // every later launch of this object is also cut off at 0.5 s, before its 1 s tween
-            // ends.
+            // m_bAutoDie is set only by Initialize and cleared when the label hides or by
+            // InitializeNoDie, so later launches of this object run their full tween.
             if(m_bAutoDie) {
                 m_fCurrentTimer += Time.deltaTime;
-                // Timer is reset only by Initialize and InitializeNoDie; the Launch methods keep
-                // the old value, so an auto-die label can hide almost at once.
+                // Timer is reset only by Initialize and InitializeNoDie; it counts only while
+                // m_bAutoDie is set.
                 if(m_fCurrentTimer > 0.5f) {
                     Die();
                 }
@@ -230,6 +231,7 @@ public class ScoreTextController : MonoBehaviour {
     public void Die() {
         StopCoroutine("UpdateCoroutine");
         m_bIsActive = false;
+        m_bAutoDie = false;
         gameObject.SetActive(false);
     }
 }
