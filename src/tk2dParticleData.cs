@@ -154,13 +154,13 @@ public class tk2dParticleData{
 		float newX = m_vVelocity.x + diffy;
 		float adjustX = newX * Time.deltaTime;
 				
-		newX = m_vVelocity.x + diffy;
+		newX = newX + diffy;
 		
 		diffy = ( ComputeVelocity( Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y ) - m_vVelocity.y ) * 0.5f;
 		newY = m_vVelocity.y + diffy;
 		float adjustY = newY * Time.deltaTime;
 		
-		newY = m_vVelocity.y + diffy;
+		newY = newY + diffy;
 		
 		
 		m_vVelocity = new Vector2( newX, newY );
