@@ -140,11 +140,11 @@ public class tk2dParticleDataFloor
         float f1 = (ComputeVelocity(Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x) - m_vVelocity.x) * 0.5f;
         float vx = m_vVelocity.x + f1;
         float dx = vx * Time.deltaTime;
-        vx = m_vVelocity.x + f1;
+        vx = m_vVelocity.x + f1 + f1;
         f1 = (ComputeVelocity(Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y) - m_vVelocity.y) * 0.5f;
         float vy = m_vVelocity.y + f1;
         float dy = vy * Time.deltaTime;
-        vy = m_vVelocity.y + f1;
+        vy = m_vVelocity.y + f1 + f1;
         m_vVelocity = new Vector2(vx, vy);
         m_vPosition = new Vector2(m_vPosition.x + dx, m_vPosition.y + dy);
     }
