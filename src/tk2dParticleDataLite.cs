@@ -146,14 +146,13 @@ public class tk2dParticleDataLite
         float fVelocityDeltaX 		= ( ComputeVelocity( Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x ) - m_vVelocity.x) * 0.5f;
         float fXVelocity 			= m_vVelocity.x + fVelocityDeltaX;
         float fOffsetX 				= fXVelocity * Time.deltaTime;
-        // The stored velocity is also the midpoint value, so each frame keeps only half of that
-        // frame's velocity change.
-        fXVelocity 					= m_vVelocity.x + fVelocityDeltaX;
+        // The other half delta follows, so the stored velocity keeps the frame's whole change.
+        fXVelocity 					= fXVelocity + fVelocityDeltaX;
 
         float fVelocityDeltaY 		= ( ComputeVelocity(Time.deltaTime, m_vVelocity.y,m_vAcceleration.y,m_vDrag.y,m_vMaxVelocity.y ) - m_vVelocity.y) * 0.5f;
         float fYVelocity 			= m_vVelocity.y + fVelocityDeltaY;
         float fOffsetY 				= fYVelocity * Time.deltaTime;
-        fYVelocity 					= m_vVelocity.y + fVelocityDeltaY;
+        fYVelocity 					= fYVelocity + fVelocityDeltaY;
 
         m_vVelocity 				= new Vector2(fXVelocity, fYVelocity);
         m_vPosition 				= new Vector2(m_vPosition.x + fOffsetX, m_vPosition.y + fOffsetY);

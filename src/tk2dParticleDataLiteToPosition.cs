@@ -163,18 +163,18 @@ public class tk2dParticleDataLiteToPosition
         }
 
         float newVelocityX = ComputeVelocity(Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x);
-        // The offset uses the average of the old and new velocity. The stored velocity is that
-        // same average, so each frame keeps half the computed change.
+        // The offset uses the average of the old and new velocity; the stored velocity is the new
+        // one.
         float velocityDeltaX = (newVelocityX - m_vVelocity.x) * 0.5f;
         float fVDX = m_vVelocity.x + velocityDeltaX;
         float xOffsetDelta = fVDX * Time.deltaTime;
-        fVDX = m_vVelocity.x + velocityDeltaX;
+        fVDX = fVDX + velocityDeltaX;
 
         float newVelocityY = ComputeVelocity(Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y);
         float velocityDeltaY = (newVelocityY - m_vVelocity.y) * 0.5f;
         float fVDY = m_vVelocity.y + velocityDeltaY;
         float yOffsetDelta = fVDY * Time.deltaTime;
-        fVDY = m_vVelocity.y + velocityDeltaY;
+        fVDY = fVDY + velocityDeltaY;
 
         m_vVelocity = new Vector2(fVDX, fVDY);
         
