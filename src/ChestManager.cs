@@ -524,22 +524,22 @@ public static class ChestManager  {
 					if(DataCache.getPlayerData().GetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
 					}
 					if(DataCache.getPlayerData().GetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
 					}
 					if(DataCache.getPlayerData().GetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
 					}
 					if(DataCache.getPlayerData().GetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
 			
 					}
 				}
@@ -550,22 +550,22 @@ public static class ChestManager  {
 					if(DataCache.getPlayerData().GetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
 					}
 					if(DataCache.getPlayerData().GetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
 					}
 					if(DataCache.getPlayerData().GetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
 					}
 					if(DataCache.getPlayerData().GetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
 					}
 					
 				}
@@ -576,22 +576,22 @@ public static class ChestManager  {
 					if(DataCache.getPlayerData().GetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
 					}
 					if(DataCache.getPlayerData().GetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
 					}
 					if(DataCache.getPlayerData().GetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
 					}
 					if(DataCache.getPlayerData().GetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
 			
 					}
 				}
@@ -603,22 +603,22 @@ public static class ChestManager  {
 					if(DataCache.getPlayerData().GetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetHelmetValue((WeaponsDefinitions.HELMETS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_HELMET,(true));
 					}
 					if(DataCache.getPlayerData().GetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetArmorValue((WeaponsDefinitions.ARMORS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_ARMOR,(true));
 					}
 					if(DataCache.getPlayerData().GetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetShieldValue((WeaponsDefinitions.SHIELDS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_SHIELD,(true));
 					}
 					if(DataCache.getPlayerData().GetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter)<1 && _iCounter!=0)
 					{
 						DataCache.getPlayerData().SetWeaponValue((WeaponsDefinitions.WEAPONS_DEF)_iCounter,1);
-						return new ChestPrice((ChestManager.PRICES_TYPE)PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
+						return new ChestPrice(PRICES_TYPE.PRICE_EQUIPMENT,_iCounter,0,(int)WEAPON_INDEX.WEAPON_WEAPON,(true));
 					}
 					
 				}

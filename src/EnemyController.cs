@@ -548,8 +548,8 @@ public class EnemyController : MonoBehaviour
 			
 			// Worked example: damage 20, 5 fire units, FirePower 30, enemy fire defence 10. Pow =
 			// 20 * 3 = 60, then 60 + 60 * 20 / 100 = 72, and 72 * 0.1 truncates to 7 extra damage.
-			float l_fPow = (float)l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
-			l_fPow = l_fPow + (l_fPow * (float)l_iPUPowerOnReduction / 100f);
+			float l_fPow = l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
+			l_fPow = l_fPow + (l_fPow * l_iPUPowerOnReduction / 100f);
 			
 			
 			
@@ -595,8 +595,8 @@ public class EnemyController : MonoBehaviour
 			float PUFactor = 1 + (l_iPUSize / 10);
 			
 			
-			float l_fPow = (float)l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
-			l_fPow = l_fPow + (l_fPow * (float)l_iPUPowerOnReduction / 100f);
+			float l_fPow = l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
+			l_fPow = l_fPow + (l_fPow * l_iPUPowerOnReduction / 100f);
 			l_iFinalDamage = (int)((float)l_fPow * 0.1f);
 			
 			
@@ -631,8 +631,8 @@ public class EnemyController : MonoBehaviour
 			float PUFactor = 1 + (l_iPUSize / 10);
 			
 			
-			float l_fPow = (float)l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
-			l_fPow = l_fPow + (l_fPow * (float)l_iPUPowerOnReduction / 100f);
+			float l_fPow = l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
+			l_fPow = l_fPow + (l_fPow * l_iPUPowerOnReduction / 100f);
 			
 			
 			l_iFinalDamage = (int)((float)l_fPow * 0.1f);
@@ -673,8 +673,8 @@ public class EnemyController : MonoBehaviour
 			float PUFactor = 1 + (l_iPUSize / 10);
 			
 			
-			float l_fPow = (float)l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
-			l_fPow = l_fPow + (l_fPow * (float)l_iPUPowerOnReduction / 100f);
+			float l_fPow = l_iFinalDamage * 1f * ( (float)(PUFactor * 2.0f) +1);
+			l_fPow = l_fPow + (l_fPow * l_iPUPowerOnReduction / 100f);
 			
 			
 			l_iFinalDamage = (int)((float)l_fPow * 0.1f);

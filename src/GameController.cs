@@ -613,7 +613,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public GameObject GetFirstScoreTextAvailable(){
 		for(int i = 0; i < m_oScoreTextArray.Length; i++){
-			GameObject oScoreText = (GameObject)m_oScoreTextArray[i];
+			GameObject oScoreText = m_oScoreTextArray[i];
 			ScoreTextController oScoreTextController = oScoreText.GetComponent<ScoreTextController>();
 			
 			if(!oScoreTextController.GetIsActive()){
@@ -636,7 +636,7 @@ public class GameController : MonoBehaviour
 	private GameObject GetFirstJewelFXComboAvailable(){
 		
 		for(int i = 0 ; i < m_oJewelsFXComboObjectsArray.Length ; i++){
-			GameObject oJewelFxCombo = (GameObject)m_oJewelsFXComboObjectsArray[i];
+			GameObject oJewelFxCombo = m_oJewelsFXComboObjectsArray[i];
 			JewelFXComboController oJewelFXCombo = oJewelFxCombo.gameObject.GetComponent<JewelFXComboController>();
 			if(oJewelFXCombo.isDead){
 				return oJewelFxCombo;
@@ -871,7 +871,7 @@ public class GameController : MonoBehaviour
 	private GameObject GetFirstJewelAvailable()
 	{
 		for (int i = 0; i < m_oJewelsObjectArray.Length; i++) {
-			GameObject oJewelActual = (GameObject)m_oJewelsObjectArray[i];
+			GameObject oJewelActual = m_oJewelsObjectArray[i];
 			Jewel oJewelComponent = oJewelActual.gameObject.GetComponent<Jewel>();
 			if ( oJewelComponent.m_bIsDead ) {
 				return oJewelActual;
@@ -1022,7 +1022,7 @@ public class GameController : MonoBehaviour
 						GetJewelWithPosition(x, (m_iBoardSize - 1) - y  ).RemoveAsTotem();
 					}
 					
-					GameObject oJewelObjectToRemove = (GameObject) m_oJewelMapPosition[x,(m_iBoardSize-1)-y];
+					GameObject oJewelObjectToRemove = m_oJewelMapPosition[x,(m_iBoardSize-1)-y];
 					
 					if(aMapBlockItems[y,x] == 1){
 						CreateSpecialJewelWithType( oJewelObjectToRemove, Jewel.JColorType.ROCK );
@@ -1058,7 +1058,7 @@ public class GameController : MonoBehaviour
 			for(int j = 0 ; j < m_iBoardSize ; j++){
 				//obtener si hay match con el color
 				if(GetJewelColorMatch(i, j) == eLocalColorObj){
-					GameObject oJewelObjectToConvertCoin = (GameObject) m_oJewelMapPosition[i,j];
+					GameObject oJewelObjectToConvertCoin = m_oJewelMapPosition[i,j];
 					CreateSpecialJewelWithType( oJewelObjectToConvertCoin , Jewel.JColorType.COIN1);
 				}
 			}	
@@ -1106,7 +1106,7 @@ public class GameController : MonoBehaviour
             //RESET THE INTERFACE
             for (int i = 0; i < m_oJewelsObjectArray.Length; i++)
             {
-                GameObject oJewelActual = (GameObject)m_oJewelsObjectArray[i];
+                GameObject oJewelActual = m_oJewelsObjectArray[i];
                 Jewel oJewelComponent = oJewelActual.gameObject.GetComponent<Jewel>();
                 oJewelComponent.Die();
             }
@@ -1135,7 +1135,7 @@ public class GameController : MonoBehaviour
                         {
                             break;
                         }
-                        GameObject oActualJewel = (GameObject)m_oJewelMapPosition[x, y];
+                        GameObject oActualJewel = m_oJewelMapPosition[x, y];
                        
                         Jewel oJewelComponent = oActualJewel.gameObject.GetComponent<Jewel>();
 
@@ -2502,7 +2502,7 @@ public class GameController : MonoBehaviour
 	public Jewel.JColorType GetJewelType(int x, int y)
     {    	
 		if ( IsJewelAt(x, y) && x >= 0 && x < m_iBoardSize && y >= 0 && y < m_iBoardSize ) {
-			GameObject oJewel = (GameObject )m_oJewelMapPosition[x,y];
+			GameObject oJewel = m_oJewelMapPosition[x,y];
 			Jewel oJewelComponent = oJewel.gameObject.GetComponent<Jewel>();
 			return oJewelComponent.GetJewelColorType();
 		}else{
@@ -2521,7 +2521,7 @@ public class GameController : MonoBehaviour
 
 		if ( IsJewelAt(x, y) && x >= 0 && x < m_iBoardSize && y >= 0 && y < m_iBoardSize )
 		{
-			GameObject jewelObject = (GameObject)m_oJewelMapPosition[x,y];
+			GameObject jewelObject = m_oJewelMapPosition[x,y];
 			Jewel jewel = jewelObject.gameObject.GetComponent<Jewel>();
 			Jewel.JColorType eJewelColorType = jewel.GetJewelColorType();
 
@@ -2562,7 +2562,7 @@ public class GameController : MonoBehaviour
         
 		if ( IsJewelAt(x, y) && x >= 0 && x < m_iBoardSize && y >= 0 && y < m_iBoardSize )
 		{
-			GameObject jewelObject = (GameObject)m_oJewelMapPosition[x,y];
+			GameObject jewelObject = m_oJewelMapPosition[x,y];
 			Jewel jewel = jewelObject.gameObject.GetComponent<Jewel>();
 			Jewel.JColorType eJewelColorType = jewel.GetJewelColorType();
 
@@ -3700,7 +3700,7 @@ public class GameController : MonoBehaviour
 	                        // A collected piece goes 0.1 s after the cell that picked it up.
 	                        SetTimeForRemoval(iXLocal, iYLocal, (m_fTimeForRemove[x, y]+0.1f));
 							
-							GameObject oJewelObject = (GameObject) m_oJewelMapPosition[ iXLocal, iYLocal ];
+							GameObject oJewelObject = m_oJewelMapPosition[ iXLocal, iYLocal ];
 							Jewel oJewelComponent = oJewelObject.GetComponent<Jewel>();
 							switch(oJewelComponent.GetJewelColorType()){
 								case Jewel.JColorType.COIN1:
@@ -4893,15 +4893,15 @@ public class GameController : MonoBehaviour
 		while( _iQuant > 0 && iProtectedLoop > 0 ){
 			iProtectedLoop --;
 			
-			int iX = UnityEngine.Random.Range( 0, (int)( m_iBoardSize ));
-			int iY = UnityEngine.Random.Range( 0, (int)( m_iBoardSize ));
+			int iX = UnityEngine.Random.Range( 0, m_iBoardSize);
+			int iY = UnityEngine.Random.Range( 0, m_iBoardSize);
 						
 			if( IsJewelAt( iX, iY ) 
 				&& IsColorAvailableForPU( GetColorWithJewelMapPosition( iX, iY ) ) //colors that can be modified and no goast
 				&& GetJewelColorMatch( iX, iY ) != _eTagColorConvert //all jewels but color selected
 				){
 				
-				GameObject oJewelObject = (GameObject) m_oJewelMapPosition[iX,iY];
+				GameObject oJewelObject = m_oJewelMapPosition[iX,iY];
 				CreateSpecialJewelWithType(oJewelObject,  _eTagColorConvert );
 				_iQuant --;
 			}

@@ -572,27 +572,27 @@ public class Jewel : MonoBehaviour {
 			switch(_direction)
 			{
 				case 1:
-					m_targetGridPosition = new Vector2(m_targetGridPosition.x + ((float)_slots), m_targetGridPosition.y);
+					m_targetGridPosition = new Vector2(m_targetGridPosition.x + _slots, m_targetGridPosition.y);
 					break;
 				
 				case 2:
-					m_targetGridPosition = new Vector2(m_targetGridPosition.x - ((float)_slots), m_targetGridPosition.y);
+					m_targetGridPosition = new Vector2(m_targetGridPosition.x - _slots, m_targetGridPosition.y);
 					break;
 				
 				case 3:
-					m_targetGridPosition = new Vector2(m_targetGridPosition.x, m_targetGridPosition.y + ((float)_slots));
+					m_targetGridPosition = new Vector2(m_targetGridPosition.x, m_targetGridPosition.y + _slots);
 					break;
 				
 				case 4:
-					m_targetGridPosition = new Vector2(m_targetGridPosition.x, m_targetGridPosition.y - ((float)_slots));
+					m_targetGridPosition = new Vector2(m_targetGridPosition.x, m_targetGridPosition.y - _slots);
 					break;
 				
 				case 5:	// Diagonal 1, from right to left and from bottom to top
-					m_targetGridPosition = new Vector2(m_targetGridPosition.x + ((float)_slots), m_targetGridPosition.y - ((float)_slots));
+					m_targetGridPosition = new Vector2(m_targetGridPosition.x + _slots, m_targetGridPosition.y - _slots);
 					break;
 				
 				case 6:	// // Diagonal 2, from left to right and from bottom to top
-					m_targetGridPosition = new Vector2(m_targetGridPosition.x - ((float)_slots), m_targetGridPosition.y - ((float)_slots));
+					m_targetGridPosition = new Vector2(m_targetGridPosition.x - _slots, m_targetGridPosition.y - _slots);
 					break;
 				
 				default:

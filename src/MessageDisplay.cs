@@ -30,7 +30,7 @@ public class MessageDisplay : MonoBehaviour {
 	public void InitWithMessage(string _sFriendCode,DEFS.TYPE_OF_MESSAGE _eMessageType, int _iQuantity,string _sMessage = "", bool _bIsRandom =false){
 		m_bCaDoSomething = true;
 		m_oPlayerData = DataCache.getPlayerData ();
-		((BoxCollider)GetComponent<BoxCollider> ()).enabled = true;
+		GetComponent<BoxCollider> ().enabled = true;
 
 		gameObject.transform.localPosition = new Vector3 (0, -25, -3);
 		m_oHand.GetComponent <tk2dSpriteAnimator> ().Stop ();
@@ -387,7 +387,7 @@ public class MessageDisplay : MonoBehaviour {
 						Invoke ("GetNewMessage", 0.29f);
 						break;
 						}
-				((BoxCollider)GetComponent<BoxCollider> ()).enabled = false;
+				GetComponent<BoxCollider> ().enabled = false;
 				if (!DataCache.SLOW_DEVICE) {
 					Helpers.FadeOutRecursive (gameObject);
 					}
@@ -411,7 +411,7 @@ public class MessageDisplay : MonoBehaviour {
 	public void Discard(){
 				if (m_bCaDoSomething) {
 						m_bCaDoSomething = false;
-						((BoxCollider)GetComponent<BoxCollider> ()).enabled = false;
+						GetComponent<BoxCollider> ().enabled = false;
 						if (!DataCache.SLOW_DEVICE) {
 								Helpers.FadeOutRecursive (gameObject);
 						}

@@ -90,7 +90,7 @@ public class ProgressBar : MonoBehaviour
   {
     // Example: 30 of max 120 gives scale 0.25; values outside 0..max are clamped.
     m_iActualValue = _iValue;
-    float _fScale = (float)_iValue/(float)m_iMaxValue;
+    float _fScale = _iValue/(float)m_iMaxValue;
 
     if(_fScale < 0)
     {
@@ -112,13 +112,13 @@ public class ProgressBar : MonoBehaviour
       m_iActualValue = m_iMaxValue;
     }
     // Max of zero gives a non-finite scale here and in RestoreValue.
-    m_oLocalTransform.localScale = new Vector3((float)m_iActualValue/(float)m_iMaxValue, 1, 1);
+    m_oLocalTransform.localScale = new Vector3(m_iActualValue/(float)m_iMaxValue, 1, 1);
   }
 
   public void RestoreValue()
   {
     m_iActualValue = m_iMaxValue;
-    m_oLocalTransform.localScale = new Vector3((float)m_iActualValue/(float)m_iMaxValue, 1, 1);
+    m_oLocalTransform.localScale = new Vector3(m_iActualValue/(float)m_iMaxValue, 1, 1);
   }
   
 }

@@ -101,7 +101,7 @@ public class SmallHero : MonoBehaviour {
 	/// never reached.
 	/// </summary>
 	private Vector3 RandomDirection() {
-		int iRND = (int)Random.Range(0, 8);
+		int iRND = Random.Range(0, 8);
 		switch (iRND) {
 			case 0:
 				return DirectionUp();

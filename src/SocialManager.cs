@@ -173,9 +173,9 @@ public static class SocialManager
 					{
 						var d = (Dictionary<string, object>)listfriends[i];
 						var dict_friends = new Dictionary<string, string>();
-						dict_friends["id"] = (string)d["id"] as string;
+						dict_friends["id"] = (string)d["id"];
 						aFriendsList.Add((string)d["id"]);
-						dict_friends["first_name"] = (string)d["first_name"] as string;
+						dict_friends["first_name"] = (string)d["first_name"];
 					}
 				}
 			}

@@ -230,7 +230,7 @@ public class StageMapPanel : MonoBehaviour
 		// enough to build the selector.
 		for (int i = 0; i < pFriends.Count; i++)
 		{
-			if (FriendData.GetFriendLastStagePlayed((string) pFriends[i]) == m_iLevelNumber)
+			if (FriendData.GetFriendLastStagePlayed(pFriends[i]) == m_iLevelNumber)
 			{
 				bFriend = true;
 			}
@@ -510,13 +510,13 @@ public class StageMapPanel : MonoBehaviour
 		
 			// Element data teh main controller
 			
-			GameObject[] oFriends = (GameObject[]) m_oFriendSelector.GetComponent<FriendSelectorManager>().m_oItemsAdded;
+			GameObject[] oFriends = m_oFriendSelector.GetComponent<FriendSelectorManager>().m_oItemsAdded;
 		
 			for (int i = 0; i < oFriends.Length; i++)
 			{
 				if (oFriends[i] != null)
 				{
-					GameObject oFriend = (GameObject) oFriends[i];
+					GameObject oFriend = oFriends[i];
 				
 					if (!DataCache.SLOW_DEVICE)
 					{
@@ -551,13 +551,13 @@ public class StageMapPanel : MonoBehaviour
 		{
 			// Element data teh main controller
 			
-			GameObject[] oFriends = (GameObject[]) m_oFriendSelector.GetComponent<FriendSelectorManager>().m_oItemsAdded;
+			GameObject[] oFriends = m_oFriendSelector.GetComponent<FriendSelectorManager>().m_oItemsAdded;
 		
 			for (int i = 0; i < oFriends.Length; i++)
 			{
 				if (oFriends[i] != null)
 				{
-					GameObject oFriend = (GameObject) oFriends[i];
+					GameObject oFriend = oFriends[i];
 				
 					if (!DataCache.SLOW_DEVICE)
 					{

@@ -1758,7 +1758,7 @@ public class Statistics : MonoBehaviour {
 		// The multiplication is done in float, so nothing is truncated. For example, 570 points
 		// out of 1140 gives 50. The value is printed without rounding, so it can show many
 		// decimals.
-		float fProgress = (float)iProgress * 100f / (float)iMaxProgress;
+		float fProgress = iProgress * 100f / iMaxProgress;
 		
 		oText = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/StatsText"));
 		oText.transform.parent = gameObject.transform;
