@@ -342,13 +342,9 @@ public class LevelUpBar : MonoBehaviour
 
     void UpdateBarFrameStatus()
     {
-        int iExpLimit = m_iPlayerExpNeed;
-
-        int iTempPlayerExp = m_iPlayerExp;
-
         // The fill is the ratio of current experience to the target. Its upper bound is 1 so
         // carried-over experience never overfills the bar.
-        float fExpVal = iTempPlayerExp / (float)iExpLimit;
+        float fExpVal = m_iPlayerExp / (float)m_iPlayerExpNeed;
 
         if (fExpVal > 1.0f)
             fExpVal = 1.0f;

@@ -1127,11 +1127,9 @@ public class PlayerData {
 
 
         //Timers
-        string sAux_LastDateChecked = PlayerPrefs.GetString("LastDateChecked");
         // Dates are stored as the string form of DateTime.ToBinary, so they round-trip with their
         // DateTimeKind through FromBinary.
-        long temp_LastDateChecked = System.Convert.ToInt64(sAux_LastDateChecked);
-        m_oLastDateChecked = DateTime.FromBinary(temp_LastDateChecked);
+        m_oLastDateChecked = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateChecked")));
 
         m_iSuccessiveDay = PlayerPrefs.GetInt("SuccessiveDay");
 
@@ -1139,29 +1137,17 @@ public class PlayerData {
         m_sLastQuestId = PlayerPrefs.GetString("LastQuestId");
 
 
-        string sAux_LastDateSaved = PlayerPrefs.GetString("LastDateSaved");
-        long temp_LastDateSaved = System.Convert.ToInt64(sAux_LastDateSaved);
-        m_oLastDateSaved = DateTime.FromBinary(temp_LastDateSaved);
+        m_oLastDateSaved = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateSaved")));
 
-        string sAux_LastDateRequested = PlayerPrefs.GetString("LastDateRequested");
-        long temp_LastDateRequested = System.Convert.ToInt64(sAux_LastDateRequested);
-        m_oLastDateRequested = DateTime.FromBinary(temp_LastDateRequested);
+        m_oLastDateRequested = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateRequested")));
 
-        string sAux_LastDateRequestedKeys = PlayerPrefs.GetString("LastDateRequestedKeys");
-        long temp_LastDateRequestedKeys = System.Convert.ToInt64(sAux_LastDateRequestedKeys);
-        m_oLastDateRequestedKeys = DateTime.FromBinary(temp_LastDateRequestedKeys);
+        m_oLastDateRequestedKeys = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateRequestedKeys")));
 
-        string sAux_LastDateRequestedDiamonds = PlayerPrefs.GetString("LastDateRequestedDiamonds");
-        long temp_LastDateRequestedDiamonds = System.Convert.ToInt64(sAux_LastDateRequestedDiamonds);
-        m_oLastDateRequestedDiamonds = DateTime.FromBinary(temp_LastDateRequestedDiamonds);
+        m_oLastDateRequestedDiamonds = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateRequestedDiamonds")));
 
-        string sAux_LastDateRequestedEnergy = PlayerPrefs.GetString("LastDateRequestedEnergy");
-        long temp_LastDateRequestedEnergy = System.Convert.ToInt64(sAux_LastDateRequestedEnergy);
-        m_oLastDateRequestedEnergy = DateTime.FromBinary(temp_LastDateRequestedEnergy);
+        m_oLastDateRequestedEnergy = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateRequestedEnergy")));
 
-        string sAux_LastDateRequestedCoins = PlayerPrefs.GetString("LastDateRequestedCoins");
-        long temp_LastDateRequestedCoins = System.Convert.ToInt64(sAux_LastDateRequestedCoins);
-        m_oLastDateRequestedCoins = DateTime.FromBinary(temp_LastDateRequestedCoins);
+        m_oLastDateRequestedCoins = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastDateRequestedCoins")));
 
 
 
