@@ -29,7 +29,7 @@ public class HeroSelector : MonoBehaviour {
 		for(int i=iStartHead;i<(iStartHead+5);i++)
 		{
 			// Only 55 heads exist, so slots past index 54 are hidden.
-			if(i<55)
+			if(i<(int)WeaponsDefinitions.HEADS_DEF.TOTAL)
 			{
 				m_oHeadsButtonsSprites[iPosToPutHead].SetActive(true);
 				// Sprite names pad the 1-based head number to three digits: index 0 gives

@@ -1874,7 +1874,7 @@ public class MapSceneController : MonoBehaviour
 
         // Stage indices are assumed below 200; buttons at higher keys are neither hidden here nor
         // shown again in DisableRecordsMode.
-        for (int iCounter = 0; iCounter < 200; iCounter++)
+        for (int iCounter = 0; iCounter < LevelsDefinitions.TOTAL_LEVELS; iCounter++)
         {
             if (m_pStageButtonsDictionary.ContainsKey(iCounter))
             {
@@ -1937,7 +1937,7 @@ public class MapSceneController : MonoBehaviour
         }
 
         m_iCountForMonsters++;
-        if (m_iCountForMonsters < 200)
+        if (m_iCountForMonsters < LevelsDefinitions.TOTAL_LEVELS)
         {
             // A zero-delay Invoke runs on a later frame, so the 200 checks are spread out instead
             // of done in one frame.
@@ -1996,7 +1996,7 @@ public class MapSceneController : MonoBehaviour
 
         m_bRecordsMode = false;
 
-        for (int iCounter = 0; iCounter < 200; iCounter++)
+        for (int iCounter = 0; iCounter < LevelsDefinitions.TOTAL_LEVELS; iCounter++)
         {
             if (m_pStageButtonsDictionary.ContainsKey(iCounter))
             {

@@ -1030,7 +1030,7 @@ public class PlayerData {
         
         // Heads 0 to 54 start at 1. Index 0 of the helmet, armor, shield and weapon arrays starts
         // at 2.
-        for (int i = 0; i < (55); ++i) {
+        for (int i = 0; i < (int)WeaponsDefinitions.HEADS_DEF.TOTAL; ++i) {
             m_iHeadsData[i] = 1;
         }
         m_iHelmetData[0] = 2;
