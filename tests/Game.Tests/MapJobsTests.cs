@@ -43,7 +43,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A1_TitleTapTakesAReturningPlayerToTheMap()
+	public void TitleTapTakesAReturningPlayerToTheMap()
 	{
 		using(Game game = new Game())
 		{
@@ -58,7 +58,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A2_HeroSelectorKeepsTheHeadAndNameChosen()
+	public void HeroSelectorKeepsTheHeadAndNameChosen()
 	{
 		using(Game game = new Game())
 		{
@@ -75,7 +75,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A3_MapHudTutorialStepsThroughSevenTexts()
+	public void MapHudTutorialStepsThroughSevenTexts()
 	{
 		using(Game game = new Game())
 		{
@@ -90,7 +90,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A4_DragPansTheMapAndATapOutsideClosesThePanel()
+	public void DragPansTheMapAndATapOutsideClosesThePanel()
 	{
 		using(Game game = new Game())
 		{
@@ -113,7 +113,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A5_StageButtonShowsItsPanel()
+	public void StageButtonShowsItsPanel()
 	{
 		using(Game game = new Game())
 		{
@@ -129,7 +129,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A6_StartStageNeedsALifeThenLoadsTheBattle()
+	public void StartStageNeedsALifeThenLoadsTheBattle()
 	{
 		using(Game game = new Game())
 		{
@@ -147,7 +147,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A7_StanTalksBeforeTheFirstBattle()
+	public void StanTalksBeforeTheFirstBattle()
 	{
 		using(Game game = new Game())
 		{
@@ -162,7 +162,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A8_StarGateAsksForStarsUntilThePassIsBought()
+	public void StarGateAsksForStarsUntilThePassIsBought()
 	{
 		using(Game game = new Game())
 		{
@@ -187,7 +187,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A9_NewPowerUpBannerShowsBackFromABattle()
+	public void NewPowerUpBannerShowsBackFromABattle()
 	{
 		using(Game game = new Game())
 		{
@@ -205,7 +205,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A10_LivesComeBackWithTime()
+	public void LivesComeBackWithTime()
 	{
 		using(Game game = new Game())
 		{
@@ -228,7 +228,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A11_LandscapeShowsTheMonsterBookAndStatistics()
+	public void LandscapeShowsTheMonsterBookAndStatistics()
 	{
 		using(Game game = new Game())
 		{
@@ -242,7 +242,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A12_AchievementsButtonOpensPlayGames()
+	public void AchievementsButtonOpensPlayGames()
 	{
 		using(Game game = new Game())
 		{
@@ -253,7 +253,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A13_CreditsBookOpensOnceAchievedAndCloses()
+	public void CreditsBookOpensOnceAchievedAndCloses()
 	{
 		using(Game game = new Game())
 		{
@@ -268,7 +268,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A14_MoreGamesOpensTheStorePage()
+	public void MoreGamesOpensTheStorePage()
 	{
 		using(Game game = new Game())
 		{
@@ -278,7 +278,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A15_EnergyCounterOpensTheRefillPanelWithTheTimeLeft()
+	public void EnergyCounterOpensTheRefillPanelWithTheTimeLeft()
 	{
 		using(Game game = new Game())
 		{
@@ -291,7 +291,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void A16_BackClosesTheMapScreens()
+	public void BackClosesTheMapScreens()
 	{
 		using(Game game = new Game())
 		{
@@ -320,7 +320,7 @@ public class MapJobsTests
 
 	/// <summary>Before any stage is won there is no last stage to centre the map on.</summary>
 	[Fact]
-	public void B1_NewHeroOpensTheCharacterScreen()
+	public void NewHeroOpensTheCharacterScreen()
 	{
 		using(Game game = new Game())
 		{
@@ -333,7 +333,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void B1_LevelPointsRaiseTheChosenStats()
+	public void LevelPointsRaiseTheChosenStats()
 	{
 		using(Game game = new Game())
 		{
@@ -359,7 +359,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void B2_ArmoryEquipsGearAndChangesTheHero()
+	public void ArmoryEquipsGearAndChangesTheHero()
 	{
 		using(Game game = new Game())
 		{
@@ -386,7 +386,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void B3_HeadsPageUnlocksForCoinsOrOffersCoins()
+	public void HeadsPageUnlocksForCoinsOrOffersCoins()
 	{
 		using(Game game = new Game())
 		{
@@ -407,7 +407,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void B4_PowerUpSlotsTakeTheChosenPowerUps()
+	public void PowerUpSlotsTakeTheChosenPowerUps()
 	{
 		using(Game game = new Game())
 		{
@@ -433,7 +433,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void B5_ArmoryFromTheDefeatScreen()
+	public void ArmoryFromTheDefeatScreen()
 	{
 		using(Game game = new Game())
 		{
@@ -459,7 +459,7 @@ public class MapJobsTests
 	}
 
 	[Fact]
-	public void B5_ArmoryFromTheWinScreenAndTheMapCentresOnTheStageWon()
+	public void ArmoryFromTheWinScreenAndTheMapCentresOnTheStageWon()
 	{
 		using(Game game = new Game())
 		{

@@ -57,7 +57,7 @@ public class SocialJobsTests
 	internal static int Links() { return Rows(ParseObject.GetQuery("UserFacebook").WhereEqualTo("UserId", FB.UserId)).Count; }
 
 	[Fact]
-	public void E6_ConnectFromTheStagePanelAndOptionsDisconnects()
+	public void ConnectFromTheStagePanelAndOptionsDisconnects()
 	{
 		using(Game game = new Game())
 		{
@@ -80,7 +80,7 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void E15_CloudSaveFollowsThePlayerToANewDevice()
+	public void CloudSaveFollowsThePlayerToANewDevice()
 	{
 		using(Game game = new Game())
 		{
@@ -112,7 +112,7 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void E7_PlayersAppearOnTheMapAndInTheStagePanels()
+	public void PlayersAppearOnTheMapAndInTheStagePanels()
 	{
 		using(Game game = new Game())
 		{
@@ -137,7 +137,7 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void C11_AskFriendsForCoinsDiamondsKeysAndLives()
+	public void AskFriendsForCoinsDiamondsKeysAndLives()
 	{
 		using(Game game = new Game())
 		{
@@ -160,7 +160,7 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void E4_MapGiftIsSentOnceConnected()
+	public void MapGiftIsSentOnceConnected()
 	{
 		using(Game game = new Game())
 		{
@@ -178,7 +178,7 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void E3_InboxGiftsAndAFriendsRequest()
+	public void InboxGiftsAndAFriendsRequest()
 	{
 		using(Game game = new Game())
 		{
@@ -208,7 +208,7 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void E2_DailyQuestReceivedAcceptedPlayedAndClaimed()
+	public void DailyQuestReceivedAcceptedPlayedAndClaimed()
 	{
 		using(Game game = new Game())
 		{
