@@ -55,7 +55,7 @@ public class StanSpeak : MonoBehaviour
 		this.m_iStage = _iStage;
 		// Starts 80 units below the resting point so DisplayStan can slide it up to y = 0.
 		this.gameObject.transform.localPosition = new Vector3(0f, -80f, this.gameObject.transform.localPosition.z);
-		bool flag = false;
+		bool bHasNextMessage = false;
 		switch (this.m_iStage)
 		{
 		case 1:
@@ -69,7 +69,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "Hola! Soy el rey Stanley!");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 20:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanKing");
@@ -82,7 +82,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "Buen trabajo con esos trasgos!");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 21:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanCave");
@@ -96,7 +96,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "¡Hey! Hace no mucho tiempo vi a un caballero pasar por aquí.");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 41:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanMountain");
@@ -108,7 +108,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "¿Hmm? Oh, ¿Quien eres? ¿Has salido de las minas?");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 61:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanHauntedVillage");
@@ -124,7 +124,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "Se amable y escuchame un momento. La ciudad de locura ha sido reclamada por los no muertos.");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 81:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanSwamp");
@@ -136,7 +136,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "Hola amiguete. Soy Sir Stanfield. ¡A su servicio! Si tu lo estas al mio.");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 101:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanSewers");
@@ -149,7 +149,7 @@ public class StanSpeak : MonoBehaviour
 				Helpers.SetText(this.m_oMessage, "¡Saludos Aventurero! ¿Estás buscando un noble caballero? Oh, si si, ¡Ese soy yo!");
 			}
 			// Stage 101 has a single line, so it goes straight to StartStage after the delay.
-			flag = false;
+			bHasNextMessage = false;
 			break;
 		case 121:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanDungeon");
@@ -161,7 +161,7 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "Fascinante! Nunca habia visto a nadie saliendo del aseo. Bienvenido al \"Increible emporio del Dr. Frank y Steins\",");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 141:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanCastle");
@@ -173,22 +173,22 @@ public class StanSpeak : MonoBehaviour
 			{
 				Helpers.SetText(this.m_oMessage, "Saludos, Caballero del sur. Soy Lord Stoik, Guardián de este castillo. O al menos lo era.");
 			}
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 160:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanCastle");
 			Helpers.SetText(this.m_oMessage, "I am greatly in your debt! You have saved my Kingdom from possible, but unlikely, doom! As King,");
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 161:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanDesert");
 			Helpers.SetText(this.m_oMessage, "Peace be with you, wanderer. You may call me St. Lawrenece. I was sent to look find one from the South.");
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		case 200:
 			this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanTemple");
 			Helpers.SetText(this.m_oMessage, "Mortal, you have come from a land far from here to help us. There is no better way of saying thank you than");
-			flag = true;
+			bHasNextMessage = true;
 			break;
 		}
 		// Stop comes before Play so the mouth animation restarts from its first frame for each new
@@ -196,7 +196,7 @@ public class StanSpeak : MonoBehaviour
 		this.m_oStanMouth.GetComponent<tk2dSpriteAnimator>().Stop();
 		this.m_oStanMouth.GetComponent<tk2dSpriteAnimator>().Play("MouthAnimationLong");
 		this.DisplayStan();
-		if (flag)
+		if (bHasNextMessage)
 		{
 			// Invoke takes the method by name, so renaming LaunchMessage2 or StartStage breaks
 			// this call without a compile error.
@@ -219,11 +219,11 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 0)
 		{
 			this.m_iMessageNum++;
-			// In this method flag chains to LaunchMessage3 and flag2 ends the dialogue through
-			// StartStage. If neither is set, as for stage 161 and for any stage with no case here,
-			// nothing is scheduled. The dialogue then stays on screen until a tap.
-			bool flag = false;
-			bool flag2 = false;
+			// In this method bHasNextMessage chains to LaunchMessage3 and bEndsDialogue ends the
+			// dialogue through StartStage. If neither is set, as for stage 161 and for any stage with
+			// no case here, nothing is scheduled. The dialogue then stays on screen until a tap.
+			bool bHasNextMessage = false;
+			bool bEndsDialogue = false;
 			switch (this.m_iStage)
 			{
 			case 1:
@@ -235,7 +235,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Están pasando cosas extrañas en mi reino, necesito algo de ayuda!");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 20:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -246,7 +246,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "A tomar viento. Me gustaria pensar que el reino ya está seguro, pero esto no ha terminado.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 21:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -257,8 +257,8 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Pero estas minas son peligrosas, asi que ten cuidado ahora.");
 				}
-				flag = false;
-				flag2 = true;
+				bHasNextMessage = false;
+				bEndsDialogue = true;
 				break;
 			case 41:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -269,7 +269,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Bueno, me sorprende... ¿Un caballero?");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 61:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -280,8 +280,8 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "El alto sacerdote paso por aquí para ayudar con el problema, pero habian demasiados enemigos para mi. Necesito tu ayuda.");
 				}
-				flag2 = true;
-				flag = false;
+				bEndsDialogue = true;
+				bHasNextMessage = false;
 				break;
 			case 81:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -292,7 +292,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Bienvenido al lago Mañanero. Soy el noble guardian de estas preciosas tierras y su amable guia.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 121:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -303,7 +303,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Mi nombre es Stein. Yo y mi compañero el Dr. Frank y yo somos cientificos. Y si, algúnos nos llaman locos,");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 141:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -314,30 +314,30 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Este rey loco me han marcado como traidor y desterrado de este reino.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 160:
 				Helpers.SetText(this.m_oMessage, "I would reward you riches and a castle of your own! But alas, it seems our neighbors to the North");
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 161:
 				this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanDesert");
 				Helpers.SetText(this.m_oMessage, "This is you, yes? Good, good. Strange times are amongst us. I need you help to discover why.");
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			case 200:
 				this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanTemple");
 				Helpers.SetText(this.m_oMessage, "I, King Stut, saying thank you with my own lips and nodding in your general direction with my own head.");
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			}
 			this.m_oStanMouth.GetComponent<tk2dSpriteAnimator>().Stop();
 			this.m_oStanMouth.GetComponent<tk2dSpriteAnimator>().Play("MouthAnimationLong");
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage3", this.m_fDelayTime);
 			}
-			else if (flag2)
+			else if (bEndsDialogue)
 			{
 				base.Invoke("StartStage", this.m_fDelayTime);
 			}
@@ -372,7 +372,7 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 1)
 		{
 			this.m_iMessageNum++;
-			bool flag = false;
+			bool bHasNextMessage = false;
 			switch (this.m_iStage)
 			{
 			case 1:
@@ -384,7 +384,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Gracias por ofrecerte voluntario al programa de entrenamiento!");
 				}
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			case 20:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -399,7 +399,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Envié a uno me mis mejores caballeros, Sir Pixelot, al norte. A Reportar la actividad en la fortaleza abandonada al norte.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 41:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -410,7 +410,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "No, no he visto nada de eso por aquí.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 81:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -421,7 +421,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "¡Te nombro mi escudero!");
 				}
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			case 121:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -432,7 +432,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "pero todos nos volvemos locos alguna vez. Oh, y estoy orgulloso de mi regaliz rojo.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 141:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -443,21 +443,21 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Te prometo mi espada si usted le devuelve la paz a estas tierras.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 160:
 				Helpers.SetText(this.m_oMessage, "are having some trouble in paradise. On my behalf, go say hello!");
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			case 200:
 				this.m_oStanHead.GetComponent<tk2dSprite>().SetSprite("StanTemple");
 				Helpers.SetText(this.m_oMessage, "I know you must agree.");
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			}
 			// Here the Invoke is scheduled before the mouth animation restarts. The order makes no
 			// difference, because the Invoke runs only after the delay.
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage4", this.m_fDelayTime);
 			}
@@ -490,7 +490,7 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 2)
 		{
 			this.m_iMessageNum++;
-			bool flag = false;
+			bool bHasNextMessage = false;
 			switch (this.m_iStage)
 			{
 			case 20:
@@ -502,7 +502,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Necesito que le encuentres y que te informe de que está ocurriendo. ¡Buenas suerte, aventurero!");
 				}
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			case 41:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -513,7 +513,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Hay un sacerdote mas allá de las montañas.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 121:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -524,7 +524,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Oh, si, si, ¡lo harás bien! Mira, algunos de nuestros proyectos mascotas se han perdido por el laboratorio.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 141:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -535,10 +535,10 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "He cometido muchos errores en mi vida, pero rezo para que este no sea uno de ellos.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			}
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage5", this.m_fDelayTime);
 			}
@@ -568,7 +568,7 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 3)
 		{
 			this.m_iMessageNum++;
-			bool flag = false;
+			bool bHasNextMessage = false;
 			switch (this.m_iStage)
 			{
 			case 41:
@@ -580,7 +580,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Te llevaré allí si puedes mantenernos a salvo.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 121:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -591,7 +591,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Obviamete, he tenido que esconderme en el baño para mantenerme a salvo.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			case 141:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -602,10 +602,10 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Solo un heroe puede detener este mal. Un solitario heroe llamado Sir Pixelot vino antes que tu pero temo de que halla desaparecido.");
 				}
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			}
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage6", this.m_fDelayTime);
 			}
@@ -633,7 +633,7 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 4)
 		{
 			this.m_iMessageNum++;
-			bool flag = false;
+			bool bHasNextMessage = false;
 			switch (this.m_iStage)
 			{
 			case 41:
@@ -645,7 +645,7 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "Nos podemos dirigir al este por el Monte Nippy o hacia el norte a traves de la Montaña de fuego.");
 				}
-				flag = false;
+				bHasNextMessage = false;
 				break;
 			case 121:
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -656,10 +656,10 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "¿Un caballero? Escuché de un caballero que buscaba a mi maestro, el Rey fantasma del norte.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 				break;
 			}
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage7", this.m_fDelayTime);
 			}
@@ -686,7 +686,7 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 5)
 		{
 			this.m_iMessageNum++;
-			bool flag = false;
+			bool bHasNextMessage = false;
 			if (this.m_iStage == 121)
 			{
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -697,9 +697,9 @@ public class StanSpeak : MonoBehaviour
 				{
 					Helpers.SetText(this.m_oMessage, "¡Tal vez coincidiese con algunas de mis mascotas en el sur! Algunas andan aún por aquí.");
 				}
-				flag = true;
+				bHasNextMessage = true;
 			}
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage8", this.m_fDelayTime);
 			}
@@ -720,7 +720,7 @@ public class StanSpeak : MonoBehaviour
 		if (this.m_iMessageNum == 6)
 		{
 			this.m_iMessageNum++;
-			bool flag = false;
+			bool bHasNextMessage = false;
 			if (this.m_iStage == 121)
 			{
 				if (DataCache.m_eLanguageSelected != SystemLanguage.Spanish)
@@ -733,9 +733,9 @@ public class StanSpeak : MonoBehaviour
 				}
 				// Line eight is the last for stage 121, so it always goes to StartStage.
 				// LaunchMessage9 is never scheduled from here.
-				flag = false;
+				bHasNextMessage = false;
 			}
-			if (flag)
+			if (bHasNextMessage)
 			{
 				base.Invoke("LaunchMessage9", this.m_fDelayTime);
 			}
@@ -837,37 +837,37 @@ public class StanSpeak : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Advances the dialogue one line early. Once m_iMessageNum passes 6, no case matches and flag
-	/// stays false. The tap then only plays the click sound.
+	/// Advances the dialogue one line early. Once m_iMessageNum passes 6, no case matches and
+	/// bDialogueEnded stays false. The tap then only plays the click sound.
 	/// </summary>
 	private void TapStan()
 	{
-		bool flag = false;
+		bool bDialogueEnded = false;
 		switch (this.m_iMessageNum)
 		{
 		case 0:
-			flag = this.LaunchMessage2();
+			bDialogueEnded = this.LaunchMessage2();
 			break;
 		case 1:
-			flag = this.LaunchMessage3();
+			bDialogueEnded = this.LaunchMessage3();
 			break;
 		case 2:
-			flag = this.LaunchMessage4();
+			bDialogueEnded = this.LaunchMessage4();
 			break;
 		case 3:
-			flag = this.LaunchMessage5();
+			bDialogueEnded = this.LaunchMessage5();
 			break;
 		case 4:
-			flag = this.LaunchMessage6();
+			bDialogueEnded = this.LaunchMessage6();
 			break;
 		case 5:
-			flag = this.LaunchMessage7();
+			bDialogueEnded = this.LaunchMessage7();
 			break;
 		case 6:
-			flag = this.LaunchMessage8();
+			bDialogueEnded = this.LaunchMessage8();
 			break;
 		}
-		if (flag)
+		if (bDialogueEnded)
 		{
 			if (this.m_bInit)
 			{
