@@ -144,23 +144,23 @@ public class tk2dParticleData{
 
 		// Rotate particle
 		float newY = ComputeVelocity( Time.deltaTime, m_fAngularVelocity, m_fAngularAcceleration, m_fAngularDrag, m_fMaxAngular );
-		float diffy = ( newY -  m_fAngularVelocity ) * 0.5f;
-		m_fAngularVelocity += diffy;
+		float velocityDelta = ( newY -  m_fAngularVelocity ) * 0.5f;
+		m_fAngularVelocity += velocityDelta;
 		m_fAngle += m_fAngularVelocity * Time.deltaTime;
-		m_fAngularVelocity += diffy;
+		m_fAngularVelocity += velocityDelta;
 		
 		//Applt horizontal forces
-		diffy = ( ComputeVelocity( Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x ) - m_vVelocity.x ) * 0.5f;
-		float newX = m_vVelocity.x + diffy;
+		velocityDelta = ( ComputeVelocity( Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x ) - m_vVelocity.x ) * 0.5f;
+		float newX = m_vVelocity.x + velocityDelta;
 		float adjustX = newX * Time.deltaTime;
 				
-		newX = newX + diffy;
+		newX = newX + velocityDelta;
 		
-		diffy = ( ComputeVelocity( Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y ) - m_vVelocity.y ) * 0.5f;
-		newY = m_vVelocity.y + diffy;
+		velocityDelta = ( ComputeVelocity( Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y ) - m_vVelocity.y ) * 0.5f;
+		newY = m_vVelocity.y + velocityDelta;
 		float adjustY = newY * Time.deltaTime;
 		
-		newY = newY + diffy;
+		newY = newY + velocityDelta;
 		
 		
 		m_vVelocity = new Vector2( newX, newY );

@@ -137,14 +137,14 @@ public class tk2dParticleDataFloor
         // Averages the old velocity and the velocity after this frame's acceleration, then moves
         // by that mean. With velocity.y 60, acceleration.y -200 and deltaTime 0.02, the new
         // velocity is 56, the mean is 58 and dy is 1.16.
-        float f1 = (ComputeVelocity(Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x) - m_vVelocity.x) * 0.5f;
-        float vx = m_vVelocity.x + f1;
+        float fVelocityDelta = (ComputeVelocity(Time.deltaTime, m_vVelocity.x, m_vAcceleration.x, m_vDrag.x, m_vMaxVelocity.x) - m_vVelocity.x) * 0.5f;
+        float vx = m_vVelocity.x + fVelocityDelta;
         float dx = vx * Time.deltaTime;
-        vx = m_vVelocity.x + f1 + f1;
-        f1 = (ComputeVelocity(Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y) - m_vVelocity.y) * 0.5f;
-        float vy = m_vVelocity.y + f1;
+        vx = m_vVelocity.x + fVelocityDelta + fVelocityDelta;
+        fVelocityDelta = (ComputeVelocity(Time.deltaTime, m_vVelocity.y, m_vAcceleration.y, m_vDrag.y, m_vMaxVelocity.y) - m_vVelocity.y) * 0.5f;
+        float vy = m_vVelocity.y + fVelocityDelta;
         float dy = vy * Time.deltaTime;
-        vy = m_vVelocity.y + f1 + f1;
+        vy = m_vVelocity.y + fVelocityDelta + fVelocityDelta;
         m_vVelocity = new Vector2(vx, vy);
         m_vPosition = new Vector2(m_vPosition.x + dx, m_vPosition.y + dy);
     }
@@ -157,13 +157,13 @@ public class tk2dParticleDataFloor
         {
             // With no acceleration, drag pulls the velocity toward zero by drag × deltaTime and
             // never takes it past zero.
-            float sign = _fDrag * _oDeltaTime;
-            if (_fVelocity - sign > 0f)
+            float fDeceleration = _fDrag * _oDeltaTime;
+            if (_fVelocity - fDeceleration > 0f)
             {
-                _fVelocity -= sign;
+                _fVelocity -= fDeceleration;
             }
-            else if (_fVelocity + sign < 0f)
-                _fVelocity += sign;
+            else if (_fVelocity + fDeceleration < 0f)
+                _fVelocity += fDeceleration;
             else
                 _fVelocity = 0f;
         }
