@@ -105,28 +105,8 @@ public static class ChestManager  {
 				ChestPrice _cPriceItem = GetUniquePieceOfEquipment(_iStageNumber,_iSize);
 				if(_cPriceItem == null)
 				{
-					// GetTemporalMod rolls and applies its own amount; the amount it applied is
-					// read back below, so the reported value matches what was
-					// actually added.
-					DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest);
-					_iNumberAdd = 0;
-					if(_iSize==0)
-					{
-						_iNumberAdd=Random.Range(1,3);
-					}
-					else if(_iSize==1)
-					{
-						_iNumberAdd=Random.Range(3,5);
-					}
-					else
-					{
-						_iNumberAdd=Random.Range(5,7);
-					}
-					if(_bGoldChest)
-					{
-						_iNumberAdd=(_iNumberAdd*2);
-					}
-					_iNumberAdd=m_iLastTemporalModAmount;
+					// GetTemporalMod rolls and applies the amount, and hands it back to be reported.
+					DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest,out _iNumberAdd);
 					// Reported as non-equipment with a zero item number, so callers must check the
 					// flag rather than the type to tell a boost from an item.
 					return new ChestPrice((ChestManager.PRICES_TYPE)_iType,0,_iNumberAdd,(int)_cAttrib,(false));
@@ -144,24 +124,9 @@ public static class ChestManager  {
 				ChestPrice _cPriceItem = GetUniquePieceOfEquipment(_iStageNumber,_iSize);
 				if(_cPriceItem == null)
 				{
-					// The regular chest gets the same boost fallback, but the reported amount
-					// below is not doubled here, since this branch is never gold.
-					DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest);
-					_iNumberAdd = 0;
-					if(_iSize==0)
-					{
-						_iNumberAdd=Random.Range(1,3);
-					}
-					else if(_iSize==1)
-					{
-						_iNumberAdd=Random.Range(3,5);
-					}
-					else
-					{
-						_iNumberAdd=Random.Range(5,7);
-					}
-					
-					_iNumberAdd=m_iLastTemporalModAmount;
+					// The regular chest gets the same boost fallback, never doubled, since this
+					// branch is never gold.
+					DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest,out _iNumberAdd);
 					return new ChestPrice((ChestManager.PRICES_TYPE)_iType,0,_iNumberAdd,(int)_cAttrib,(false));
 				}
 				else
@@ -174,29 +139,8 @@ public static class ChestManager  {
 		}
 		else if(_iType==(int)PRICES_TYPE.PRICE_MOD_TEMP)
 		{
-			// The attribute is applied inside GetTemporalMod with its own roll; _iNumberAdd is
-			// then set to the amount that call applied, so the returned value matches it.
-			DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest);
-			_iNumberAdd = 0;
-			if(_iSize==0)
-			{
-				// Random.Range(1,3) yields 1 or 2; mid yields 3 or 4, big 5 or 6, then doubled for
-				// gold, e.g. big gold gives 10 or 12.
-				_iNumberAdd=Random.Range(1,3);
-			}
-			else if(_iSize==1)
-			{
-				_iNumberAdd=Random.Range(3,5);
-			}
-			else
-			{
-				_iNumberAdd=Random.Range(5,7);
-			}
-			if(_bGoldChest)
-			{
-				_iNumberAdd=(_iNumberAdd*2);
-			}
-			_iNumberAdd=m_iLastTemporalModAmount;
+			// The attribute is rolled and applied inside GetTemporalMod, which hands the amount back.
+			DEFS.ATTRIBS _cAttrib = GetTemporalMod(_iSize,_bGoldChest,out _iNumberAdd);
 			return new ChestPrice((ChestManager.PRICES_TYPE)_iType,0,_iNumberAdd,(int)_cAttrib,(false));
 		}
 		else if(_iType==(int)PRICES_TYPE.PRICE_MONEY)
@@ -447,17 +391,17 @@ public static class ChestManager  {
 		
 		return 0;
 	}
-	static int m_iLastTemporalModAmount = 0;
 	/// <summary>
 	/// Adds the rolled amount to both the TEMP_ counter and the matching permanent level, and
-	/// returns which TEMP_ attribute was used. The amount is not returned; it is kept in
-	/// m_iLastTemporalModAmount for callers to read.
+	/// returns which TEMP_ attribute was used, with the amount in _iNumberAdd.
 	/// </summary>
-	static DEFS.ATTRIBS GetTemporalMod(int _iSize,bool _bGoldChest)
+	static DEFS.ATTRIBS GetTemporalMod(int _iSize,bool _bGoldChest,out int _iNumberAdd)
 	{
-		int _iNumberAdd = 0;
+		_iNumberAdd = 0;
 		if(_iSize==0)
 		{
+			// Random.Range(1,3) yields 1 or 2; mid yields 3 or 4, big 5 or 6, then doubled for
+			// gold, e.g. big gold gives 10 or 12.
 			_iNumberAdd=Random.Range(1,3);
 		}
 		else if(_iSize==1)
@@ -473,7 +417,6 @@ public static class ChestManager  {
 		{
 			_iNumberAdd=(_iNumberAdd*2);
 		}
-		m_iLastTemporalModAmount=_iNumberAdd;
 		switch(DataCache.getRandomClass().GetRandom0_4())
 		{
 			case 0:
