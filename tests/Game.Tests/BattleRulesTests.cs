@@ -251,6 +251,16 @@ public class BattleRulesTests
 		return "wait 1";
 	}
 
+	/// <summary>Plays the moves a player would find, at most 60, while `more` holds.</summary>
+	private static void PlayWhile(Game game, Func<bool> more)
+	{
+		for(int i = 0; i < 60 && more(); i++)
+		{
+			Settle(game);
+			game.Run(AnyMove(), "wait 1");
+		}
+	}
+
 	private static bool Won() { return Device.Find("ExpPanel") != null; }
 	private static bool Lost() { return Device.Find("LoseMessage") != null; }
 
@@ -285,11 +295,7 @@ public class BattleRulesTests
 				player.SetAttribValue(DEFS.ATTRIBS.PLAYER_HEALTH_QUANTITY, 1000);
 			});
 			int moves = LevelsDefinitions.getLevelMovements(stage);
-			for(int i = 0; i < 60 && Battle.GetGameStarted(); i++)
-			{
-				Settle(game);
-				game.Run(AnyMove(), "wait 1");
-			}
+			PlayWhile(game, () => Battle.GetGameStarted());
 			Assert.Equal(moves, Battle.GetGameMovements());
 			Assert.True(Lost());
 		}
@@ -341,11 +347,7 @@ public class BattleRulesTests
 				player.SetAttribValue(DEFS.ATTRIBS.PLAYER_HEALTH_QUANTITY, 1000);
 			});
 			int moves = LevelsDefinitions.getLevelMovements(8);
-			for(int i = 0; i < 60 && Battle.GetGameMovements() < moves - 1; i++)
-			{
-				Settle(game);
-				game.Run(AnyMove(), "wait 1");
-			}
+			PlayWhile(game, () => Battle.GetGameMovements() < moves - 1);
 			Game.Player.SetModValue(DEFS.MODIFICABLE_TYPES.MOD_WEAKER_TOTEM, 0);
 			Board(game, ".T", ".T", ".T", "RV.R");
 			for(int y = 1; y <= 3; y++) Battle.GetJewelWithPosition(1, y).HurtTotem(1);
@@ -369,11 +371,7 @@ public class BattleRulesTests
 			Board(game, "RR.R");
 			game.Run(Drag(3, 0, 2, 0), "wait 2");
 			Assert.Equal(life, enemy.getEnemyLife());
-			for(int i = 0; i < 60 && Battle.GetGameStarted(); i++)
-			{
-				Settle(game);
-				game.Run(AnyMove(), "wait 1");
-			}
+			PlayWhile(game, () => Battle.GetGameStarted());
 			Assert.True(Battle.getGameScore() >= LevelsDefinitions.getLevelScore(15));
 			Assert.True(Won());
 		}
