@@ -217,13 +217,21 @@ public static class SocialManager
 		}
 		
 
-		string strGuid = SystemInfo.deviceUniqueIdentifier;
-		ParseUser.LogInAsync(strGuid, strGuid).ContinueWith(_oTask =>
+		// The account's name and password are random, made once on this device and kept with its
+		// save, so knowing the device id opens no account.
+		if (!PlayerPrefs.HasKey("ParseUsername"))
+		{
+			PlayerPrefs.SetString("ParseUsername", Guid.NewGuid().ToString("N"));
+			PlayerPrefs.SetString("ParsePassword", Guid.NewGuid().ToString("N"));
+		}
+		string strUsername = PlayerPrefs.GetString("ParseUsername");
+		string strPassword = PlayerPrefs.GetString("ParsePassword");
+		ParseUser.LogInAsync(strUsername, strPassword).ContinueWith(_oTask =>
 		{
 			if (_oTask.IsFaulted || _oTask.IsCanceled)
 			{
 				LaunchParseException("Login", _oTask);
-				ParseUser oUser = new ParseUser() {Username = strGuid, Password = strGuid};
+				ParseUser oUser = new ParseUser() {Username = strUsername, Password = strPassword};
 				oUser.SignUpAsync().ContinueWith(_oSignUpTask => 
 				{
 					if (_oSignUpTask.IsCanceled)

@@ -87,8 +87,10 @@ public class SocialJobsTests
 			Played(game, 3);
 			ParseCloud.Register("GetPlayerDataWithFacebookId", p => Rows(ParseObject.GetQuery("PlayerData").WhereEqualTo("FacebookId", p["FacebookId"])));
 			game.Run("press MapSceneController BeginGame", "wait 2", "press FacebookButton", "press QuestionFacebook AcceptFacebook", "wait 2");
-			// Logged in to Parse with the device id; the map is free again and the loading sign gone.
-			Assert.Equal(SystemInfo.deviceUniqueIdentifier, ParseUser.CurrentUser.Username);
+			// Logged in to Parse with a name and password kept on the device, not the device id; the map is
+			// free again and the loading sign gone.
+			string account = ParseUser.CurrentUser.ObjectId;
+			Assert.True(ParseUser.LogInAsync(SystemInfo.deviceUniqueIdentifier, SystemInfo.deviceUniqueIdentifier).IsFaulted);
 			Assert.True(DataCache.getMapSceneController().m_bCanDoSomething);
 			Assert.Null(Device.Find("Loading"));
 			Assert.Null(Device.Find("FacebookButton"));
@@ -97,6 +99,7 @@ public class SocialJobsTests
 			// The next start logs in again and saves the player to the cloud with the Facebook id.
 			game.Start();
 			game.Run("wait 1");
+			Assert.Equal(account, ParseUser.CurrentUser.ObjectId);
 			Assert.Equal(1, Game.Attrib(DEFS.ATTRIBS.PARSE_IS_LINKED_WITH_FACEBOOK));
 			ParseObject saved = Assert.Single(Rows(ParseObject.GetQuery("PlayerData").WhereEqualTo("FacebookId", FB.UserId)));
 			Assert.StartsWith("9,", saved.Get<string>("AtribsData"));
