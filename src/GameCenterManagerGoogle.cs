@@ -261,11 +261,11 @@ public class GameCenterManagerGoogle : MonoBehaviour {
 		// Set before dispatching so listeners can read player.
 		_player = new GameCenterPlayerTemplate(playerId, PlayGameServices.getLocalPlayerInfo().name);
 		_IsPlayerAuthed = true;
+		// Fetched before the authenticated event, so its listeners can submit achievements on the
+		// first sign-in.
+		_achievementsGPGS = PlayGameServices.getAllAchievementMetadata();
 		dispatcher.dispatch(GAME_CENTER_PLAYER_AUTHENTICATED);
 		
-		// Fetched only after the authenticated event, so its listeners cannot use the metadata on
-		// the first sign-in.
-		_achievementsGPGS = PlayGameServices.getAllAchievementMetadata();
 		onAchievementsLoaded();
 	}
 	
