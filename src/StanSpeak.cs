@@ -343,13 +343,12 @@ public class StanSpeak : MonoBehaviour
 			}
 		}
 		// This value is read only by TapStan. True means the line just shown ends the dialogue, so
-		// the tap finishes at once instead of waiting for the scheduled StartStage. For example,
-		// stage 20 gets true here because the tap came early and the flow went to StartStage. This
-		// runs even when the guard above skipped, so a late Invoke still computes it, and Invoke
-		// ignores it.
+		// the tap finishes at once instead of waiting for the scheduled StartStage. This runs even
+		// when the guard above skipped, so a late Invoke still computes it, and Invoke ignores it.
 		switch (this.m_iStage)
 		{
 		case 1:
+		case 20:
 		case 41:
 		case 81:
 		case 121:
@@ -357,7 +356,6 @@ public class StanSpeak : MonoBehaviour
 		case 160:
 		case 200:
 			return false;
-		case 20:
 		case 21:
 		case 61:
 		case 161:

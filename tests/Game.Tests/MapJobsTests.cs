@@ -159,6 +159,15 @@ public class MapJobsTests
 			Assert.Equal(1, DataCache.getLevelSelected());
 			Assert.Equal(1, Game.Attrib(DEFS.ATTRIBS.TUT_FIRST_SCREEN));
 		}
+		// Stage 20's dialogue has four lines: a tap on the first shows the second and leaves him up.
+		using(Game game = new Game())
+		{
+			game.NewHero();
+			DataCache.getMapSceneController().m_oStanSpeaker.GetComponent<StanSpeak>().Initialize(20, false);
+			string stan = game.Run("wait 1", "press StanSpeaker TapStan", "wait 1", "show StanSpeaker");
+			Assert.Contains("StanSpeaker (0, 0)", stan);
+			Assert.Contains("Good riddance", stan);
+		}
 	}
 
 	[Fact]
