@@ -333,7 +333,7 @@ public static class DailyQuestManager
 		&& m_bDailyQuestStarted && !m_bDailyQuestFinished)
 		{
 			// The count can only finish the quest within one battle because ResetJewelDestroyed
-			// clears it on a loss.
+			// clears it when each battle starts.
 			m_iValue1Accumulated++;
 			if(m_iValue1Accumulated >= m_iValue1)
 			{
@@ -343,16 +343,16 @@ public static class DailyQuestManager
 		}
 	}
 
-	// In case player loses the game, reset the count of jewels
+	// When a battle starts or is won, reset the count of jewels
 	public static void ResetJewelDestroyed()
 	{
-		// The started flag is not checked here, so a loss clears the count even before the quest
+		// The started flag is not checked here, so a battle clears the count even before the quest
 		// is started. A finished quest keeps its count.
 		if( m_eDailyQuestSelected == DEFS.TYPE_OF_DAILY_QUEST.DQ_DESTROY_X_JEWELS_1_BATTLE
 		    && !m_bDailyQuestFinished)
 		{
-			// The target must be reached within one battle, so a loss throws away the
-			// destroyed-jewel count built up in that battle.
+			// The target must be reached within one battle, so the destroyed-jewel count built up
+			// in the last battle is thrown away.
 			m_iValue1Accumulated = 0;
 			DataCache.getPlayerData().SetAchievementsDataValue(DEFS.ACHIEVEMENTS_LIST_DATA.EXTRA_DATA_1, m_iValue1Accumulated);
 		}
@@ -389,7 +389,7 @@ public static class DailyQuestManager
 		}
 	}
 
-	// In case player loses the game, reset the count of jewels
+	// When a battle starts or is won, reset the count of jewels
 	public static void ResetJewelDestroyedOfType()
 	{
 		// This applies the same rule as the plain jewel reset, but for the colour-specific

@@ -255,6 +255,10 @@ public class GameController : MonoBehaviour
         
         DataCache.initializeDataCache();
 
+        // The single-battle jewel quests count from 0 in each battle, however the last one ended.
+        DailyQuestManager.ResetJewelDestroyed();
+        DailyQuestManager.ResetJewelDestroyedOfType();
+
         m_iLevelSelected = DataCache.getLevelSelected();
         m_eGameType = LevelsDefinitions.getLevelType(m_iLevelSelected);
 
