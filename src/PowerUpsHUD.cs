@@ -571,10 +571,9 @@ public class PowerUpsHUD : MonoBehaviour
         Helpers.FadeOutDeactive(m_oTextPrice1, .3f);
         Helpers.FadeOutDeactive(m_oCoinPU1, .3f);
 
-        // Slot 1's cooldown is base time × level × 2, while slots 2–4 use base time × level. With
-        // a base of 5 and level 2, slot 1 waits 20 s and the others wait 10 s. Level 0 gives a
-        // cooldown of 0.
-        m_fTimer1 = PowerUpsDefinitions.GetPowerUpTime(m_ePower1Selected) * ((m_iPU1Level * 2));
+        // The cooldown is base time × level, as in slots 2–4. With a base of 5 and level 2 the slot
+        // waits 10 s. Level 0 gives a cooldown of 0.
+        m_fTimer1 = PowerUpsDefinitions.GetPowerUpTime(m_ePower1Selected) * (m_iPU1Level);
         Helpers.FadeInActive(m_oTimer1);
         Helpers.SetText(m_oTimer1, Helpers.ProcessSeconds((int)m_fTimer1));
         // The coroutine is started by string so it can be stopped by the same name. Each purchase

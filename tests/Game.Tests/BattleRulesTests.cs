@@ -179,7 +179,8 @@ public class BattleRulesTests
 			PlayerController hero = DataCache.getPlayerController();
 			Func<int[]> charges = () => new[] { hero.m_iDefensex2, hero.m_iMagicx2, hero.m_iHealthx2, hero.m_iManax2 };
 			// Each power-up gives two charges (level 1) to its own counter.
-			game.Run("press PowerUpsHUD UsePowerup1");
+			// Slot 1 cools down for the power-up's time × its level, as the other slots do: 24 s (a tick gone).
+			Assert.Contains("m_oTimer1 (63, -40) text=\"00:23\"", game.Run("press PowerUpsHUD UsePowerup1", "show PowerUpsHUD"));
 			Assert.Equal(new[] { 2, 0, 0, 0 }, charges());
 			game.Run("press PowerUpsHUD UsePowerup2");
 			Assert.Equal(new[] { 2, 2, 0, 0 }, charges());
