@@ -49,6 +49,17 @@ public class SocialJobsTests
 			"QuestValue04", 0, "QuestString", "", "QuestPrice", (int)price, "QuestQuantity", quantity);
 	}
 
+	/// <summary>Stage 13 with one line of three red jewels made by a swap on the bottom row, then left for the map.</summary>
+	internal static void LineOfThreeThenLeave(Game game)
+	{
+		UnityEngine.Random.seed = 13;
+		game.Run("press Stage13", "wait 1", "press StageMapPanel StartStage", "wait 1", "press InitMessage StartGame");
+		foreach(int x in new[] { 0, 1, 3 })
+			DataCache.getGameController().GetJewelWithPosition(x, 0).SetJewelColorType(Jewel.JColorType.ATTACK_RED);
+		DataCache.getGameController().GetJewelWithPosition(2, 0).SetJewelColorType(Jewel.JColorType.DEFENSE_BLUE);
+		game.Run("drag 54 0 36 0", "wait 2", "back", "wait 1", "press PausePanel QuestionExit", "press QuestionQuest AcceptExit", "wait 3");
+	}
+
 	internal static int Achievement(DEFS.ACHIEVEMENTS_LIST_DATA a) { return Game.Player.GetAchievementsDataValue(a); }
 
 	/// <summary>What a query finds on the stand-in's server (its tasks are already done).</summary>
@@ -228,12 +239,7 @@ public class SocialJobsTests
 			game.Run("press MapSceneController BeginGame", "wait 2");
 			Assert.NotNull(Device.Find("DailyQuestButton1"));
 			// A line of three in battle, then back to the map.
-			UnityEngine.Random.seed = 13;
-			game.Run("press Stage13", "wait 1", "press StageMapPanel StartStage", "wait 1", "press InitMessage StartGame");
-			foreach(int x in new[] { 0, 1, 3 })
-				DataCache.getGameController().GetJewelWithPosition(x, 0).SetJewelColorType(Jewel.JColorType.ATTACK_RED);
-			DataCache.getGameController().GetJewelWithPosition(2, 0).SetJewelColorType(Jewel.JColorType.DEFENSE_BLUE);
-			game.Run("drag 54 0 36 0", "wait 2", "back", "wait 1", "press PausePanel QuestionExit", "press QuestionQuest AcceptExit", "wait 3");
+			LineOfThreeThenLeave(game);
 			Assert.Contains("m_oQuestCompletedTextDescription (0, 40) text=\"Destroy 3 in battle\"",
 				game.Run("press DailyQuestButton1", "wait 1", "show DailyQuestPanel"));
 			// A second tap while the panel slides away pays nothing more.

@@ -149,15 +149,7 @@ public class SocialRulesTests
 			DailyQuestManager.AddNewDailyQuest(DEFS.TYPE_OF_DAILY_QUEST.DQ_DESTROY_X_JEWELS_1_BATTLE, 6, 0, 0, 0, "", DEFS.DAILY_QUEST_PRICE.DQP_COINS, 100);
 			DailyQuestManager.SetDailyQuestStarted(true);
 			// Two battles left for the map, each with one line of three: 3 and 3 are not 6 in one battle.
-			for(int i = 0; i < 2; i++)
-			{
-				UnityEngine.Random.seed = 13;
-				game.Run("press Stage13", "wait 1", "press StageMapPanel StartStage", "wait 1", "press InitMessage StartGame");
-				foreach(int x in new[] { 0, 1, 3 })
-					DataCache.getGameController().GetJewelWithPosition(x, 0).SetJewelColorType(Jewel.JColorType.ATTACK_RED);
-				DataCache.getGameController().GetJewelWithPosition(2, 0).SetJewelColorType(Jewel.JColorType.DEFENSE_BLUE);
-				game.Run("drag 54 0 36 0", "wait 2", "back", "wait 1", "press PausePanel QuestionExit", "press QuestionQuest AcceptExit", "wait 3");
-			}
+			for(int i = 0; i < 2; i++) SocialJobsTests.LineOfThreeThenLeave(game);
 			Assert.Equal(3, DailyQuestManager.GetValue1Progress());
 			Assert.False(DailyQuestManager.IsDailyQuestFinished());
 		}
